@@ -89,6 +89,7 @@ public class Cuttlefish : MonoBehaviour
         yield return new WaitForSeconds(1f);
         inkPS.Stop();
         yield return new WaitForSeconds(3f);
+        isFree = true;
         StartCoroutine(FishMove());
         // Collider returns only after the escape, so a fish that is already fleeing cannot be
         // inked again.

@@ -102,7 +102,7 @@ public class Parachute : MonoBehaviour {
 		
 		// One Collection under parachuteTop is moved into the box and starts its collect motion.
 		tops = parachuteTop.GetComponentsInChildren<Collection> ();
-		myTop = tops [Random.Range (0, tops.Length-1)];
+		myTop = tops [Random.Range (0, tops.Length)];
 		myTop.transform.SetParent (box.transform);
 		myTop.transform.localPosition = new Vector2 (0, 0);
 		

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Spine.Unity;
-using Game;
 
 /// <summary>
 /// Henchman that runs between random points within MoveRange of its start and idles between runs

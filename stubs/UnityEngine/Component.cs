@@ -1,0 +1,56 @@
+// Stand-in for the Unity engine (UnityEngine.Component and Behaviour): plain headless version.
+using System;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject m_GameObject;
+        internal bool m_Awoken;          // Awake has run (for built-in components: their own wake-up)
+
+        public GameObject gameObject => m_GameObject;
+        public Transform transform => m_GameObject.transform;
+        public override string name { get => m_GameObject.name; set => m_GameObject.name = value; }
+        public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
+        public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
+
+        public T GetComponent<T>() => m_GameObject.GetComponent<T>();
+        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
+        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
+
+        public void SendMessage(string methodName) => m_GameObject.SendMessage(methodName);
+        public void SendMessage(string methodName, object value) => m_GameObject.SendMessage(methodName, value);
+        public void SendMessage(string methodName, SendMessageOptions options) => m_GameObject.SendMessage(methodName, options);
+        public void SendMessage(string methodName, object value, SendMessageOptions options) =>
+            m_GameObject.SendMessage(methodName, value, options);
+        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
+            m_GameObject.BroadcastMessage(methodName, value, options);
+
+        /// <summary>Built-in components' own wake-up (e.g. play on awake); called once, when first active.</summary>
+        internal virtual void EngineAwake() { }
+        /// <summary>Built-in behaviours' own reaction to being disabled, deactivated or destroyed.</summary>
+        internal virtual void EngineDisable() { }
+    }
+
+    public class Behaviour : Component
+    {
+        [SerializeField] bool enabledValue = true;
+        internal bool m_OnEnableCalled;   // OnEnable ran and OnDisable has not yet
+
+        /// <summary>Enabling / disabling calls OnEnable / OnDisable when the object is active.</summary>
+        public bool enabled
+        {
+            get => enabledValue;
+            set
+            {
+                if (enabledValue == value) return;
+                enabledValue = value;
+                Engine.EnabledChanged(this);
+            }
+        }
+        public bool isActiveAndEnabled => enabledValue && !m_Destroyed && m_GameObject.activeInHierarchy;
+    }
+}

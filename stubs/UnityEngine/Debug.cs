@@ -1,0 +1,40 @@
+// Stand-in for the Unity engine (Debug, Gizmos, inspector attributes): plain headless version.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    /// <summary>Log is silent; warnings and errors go to standard error.</summary>
+    public static class Debug
+    {
+        static readonly HashSet<string> reported = new HashSet<string>();
+
+        public static void Log(object message) { }
+        public static void LogWarning(object message) => Console.Error.WriteLine("warning: " + message);
+        public static void LogError(object message) => Console.Error.WriteLine("error: " + message);
+        public static void LogException(Exception e) => Console.Error.WriteLine("exception: " + e);
+
+        // A script's exception is logged (once per place and message) and the frame goes on, as in Unity.
+        internal static void LogScriptException(Component c, string method, Exception e)
+        {
+            string where = c.GetType().Name + "." + method;
+            if (reported.Add(where + e.GetType().Name + e.Message))
+                Console.Error.WriteLine("exception in " + where + " (" + c.name + "): " + e);
+        }
+    }
+
+    /// <summary>Editor drawing: does nothing.</summary>
+    public static class Gizmos
+    {
+        public static Color color { get; set; } = Color.white;
+        public static void DrawWireCube(Vector3 center, Vector3 size) { }
+        public static void DrawLine(Vector3 from, Vector3 to) { }
+    }
+
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    [AttributeUsage(AttributeTargets.Field)]
+    public class TooltipAttribute : Attribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
+    [AttributeUsage(AttributeTargets.Field)]
+    public class HideInInspector : Attribute { }
+}
