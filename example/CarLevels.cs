@@ -102,39 +102,46 @@ public static partial class Scenes
     static GameObject PoliceCarAt(float x, float y)
     {
         var car = Build.Box("PoliceCar", x, y, 3, 1.5f, null, "Police", true);
-        var body = Build.Body(car, 30);
-        body.drag = 2;
+        var body = Build.Body(car, 25);
+        body.drag = 8;
         var police = car.AddComponent<PoliceCar>();
         police.carCOM = Build.Obj("COM", x, y - 0.3f, car).transform;
-        police.frontWheel = Wheel("FrontWheel", x + 1, y - 0.75f, car, body);
-        police.backWheel = Wheel("BackWheel", x - 1, y - 0.75f, car, body);
+        police.frontWheel = Wheel("FrontWheel", x + 1, y - 0.75f, car);
+        police.backWheel = Wheel("BackWheel", x - 1, y - 0.75f, car);
         Build.Obj("Package", x - 0.5f, y + 0.8f, car);
         DinosaurPoliceOn(car);
         return car;
     }
 
-    static Rigidbody2D Wheel(string name, float x, float y, GameObject car, Rigidbody2D carBody)
+    /// <summary>A wheel (radius 0.6) joined to the car by a WheelJoint2D on the car.</summary>
+    static Rigidbody2D Wheel(string name, float x, float y, GameObject car)
     {
         var go = Build.Sprite(name, x, y, car);
-        go.AddComponent<CircleCollider2D>().radius = 0.5f;
+        go.AddComponent<CircleCollider2D>().radius = 0.6f;
         var body = Build.Body(go);
-        go.AddComponent<WheelJoint2D>().connectedBody = carBody;
+        car.AddComponent<WheelJoint2D>().connectedBody = body;
         return body;
     }
 
-    /// <summary>A body that stays put until a script turns it dynamic.</summary>
+    /// <summary>A body that stays put until a script turns it dynamic; then it falls.</summary>
     static Rigidbody2D Still(GameObject go)
     {
-        var body = Build.Body(go);
+        var body = go.AddComponent<Rigidbody2D>();
         body.bodyType = RigidbodyType2D.Kinematic;
         return body;
+    }
+
+    /// <summary>A strip of ground (layer 8, the terrain layer) for props that break on landing.</summary>
+    static void Ground(float x, float y, float w)
+    {
+        Build.Box("Ground", x, y, w, 0.5f, null, null, true).layer = 8;
     }
 
     /// <summary>Tappable coin box (tag "ClickObject") with its lid and three coins behind it.</summary>
     static void CoinBoxAt(float x, float y)
     {
         var go = Build.Box("CoinBox", x, y, 1.5f, 1.5f, null, "ClickObject");
-        go.GetComponent<SpriteRenderer>().sortingOrder = 20;
+        go.GetComponent<SpriteRenderer>().sortingOrder = 15;
         var box = go.AddComponent<CoinBox>();
         box.boxHead = Build.Sprite("BoxHead", x, y + 0.8f, go);
         box.boxHead.SetActive(false);
@@ -255,6 +262,7 @@ public static partial class Scenes
         var knock = go.AddComponent<KnockWoodBox>();
         knock.box = WoodBox("WoodBox", x, y, 2, go);
         knock.boxSmall = WoodBox("WoodBoxSmall", x + 0.5f, y + 1.5f, 1, go);
+        Ground(x + 2, y - 2, 8);
     }
 
     static GameObject WoodBox(string name, float x, float y, float size, GameObject parent)

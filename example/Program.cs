@@ -36,18 +36,21 @@ static class Program
             case "down" when xy: Engine.FingerDown(new Vector2(x, y)); return true;
             case "up" when w.Length == 1: Engine.FingerUp(); return true;
             case "tap" when xy: Tap(new Vector2(x, y)); return true;
-            case "tap" when w.Length == 2:
-                var go = GameObject.Find(w[1]);
+            case "tap" when w.Length >= 2:
+                var go = GameObject.Find(Name(w));
                 if (go == null || Camera.main == null)
-                    Console.WriteLine("no object " + w[1] + (go == null ? "" : " on screen (no camera)"));
+                    Console.WriteLine(go == null ? "no object " + Name(w) : "no camera to tap through");
                 else
                     Tap(Camera.main.WorldToScreenPoint(go.transform.position));
                 return true;
             case "key" when w.Length == 1: Engine.Key(); Engine.Frame(); return true;
-            case "look" when w.Length <= 2: Look(w.Length == 2 ? w[1] : null); return true;
+            case "look": Look(Name(w)); return true;
         }
         return false;
     }
+
+    /// <summary>The words after the command, as one name (null when there are none).</summary>
+    static string Name(string[] w) => w.Length > 1 ? string.Join(" ", w, 1, w.Length - 1) : null;
 
     static bool Num(string s, out float v) =>
         float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out v);

@@ -39,7 +39,9 @@ public static partial class Scenes
     {
         var cam = Build.Obj("Main Camera", x, y, null, "MainCamera");
         cam.transform.position = new Vector3(x, y, -10);
-        cam.AddComponent<Camera>().orthographic = true;
+        var camera = cam.AddComponent<Camera>();
+        camera.orthographic = true;
+        camera.orthographicSize = 7;
         cam.AddComponent<UICamera>();
         return cam;
     }
@@ -133,10 +135,10 @@ public static partial class Scenes
     public static BanditCar BanditCarWithBoss<T>(float x, float y, int hits,
         Action<T, SkeletonAnimation, SkeletonAnimation, Transform> wire) where T : Bandit
     {
-        var car = Build.Box("BanditCar", x, y, 4, 2, null, null, true);
+        var car = Build.Box("BanditCar", x, y, 4, 4, null, null, true);
         Build.Body(car, 50).bodyType = RigidbodyType2D.Kinematic;
         var near = car.AddComponent<BoxCollider2D>();
-        near.size = new Vector2(10, 4);
+        near.size = new Vector2(10, 6);
         near.isTrigger = true;
         var go = Build.Box("Boss", x, y + 1, 2, 2, car, "ClickObject");
         go.GetComponent<SpriteRenderer>().sortingOrder = 30;

@@ -56,6 +56,8 @@ public class FirstBanditBoss : Bandit
 
     public IEnumerator BossGetOut()
     {
+        // A hit or anger still pending would put the fallen boss back to driving.
+        CancelInvoke("DinosaurDrive");
         transform.SetParent(fallPosition);
         // Loops the fall clip only when a landing spot is assigned.
         childSkeleton.state.SetAnimation(0, "fei2", fallPosition ? true : false);

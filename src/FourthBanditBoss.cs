@@ -62,6 +62,8 @@ public class FourthBanditBoss : Bandit
     //The boss bounces off the position and moves down to the initial position
     public IEnumerator BossGetOut()
     {
+        // A hit or anger still pending would put the fallen boss back to driving.
+        CancelInvoke("DinosaurDrive");
         // Reparenting first means the zero-position tween below moves the boss onto fallPosition.
         transform.SetParent(fallPosition);
         childSkeleton.state.SetAnimation(0, "fei2", fallPosition);

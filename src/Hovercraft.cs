@@ -30,6 +30,8 @@ public class Hovercraft : MonoBehaviour
     public float speed = 3f;
 
     PoliceCar policeCar;
+    // The car's colliders inside the trigger; it is on board while any of them is.
+    int carCollidersInside;
 
     void FixedUpdate()
     {
@@ -50,13 +52,14 @@ public class Hovercraft : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        // Only the car's own collider counts, not its wheels.
-        if (other.tag != "Police")
-            return;
-        PoliceCar car = other.GetComponent<PoliceCar>();
+        // Only the car's own colliders count: the wheels are bodies of their own without a PoliceCar.
+        PoliceCar car = PoliceCarOf(other);
         if (car == null)
             return;
 
+        if (car != policeCar)
+            carCollidersInside = 0;
+        carCollidersInside++;
         policeCar = car;
         policeCar.onBoard = true;
         policeCar._hovercraft = this;
@@ -64,7 +67,11 @@ public class Hovercraft : MonoBehaviour
 
     void OnTriggerExit2D(Collider2D other)
     {
-        if (policeCar == null || other.gameObject != policeCar.gameObject)
+        PoliceCar car = PoliceCarOf(other);
+        if (car == null || car != policeCar)
+            return;
+        carCollidersInside--;
+        if (carCollidersInside > 0)
             return;
 
         policeCar.onBoard = false;
@@ -72,5 +79,12 @@ public class Hovercraft : MonoBehaviour
         policeCar = null;
         // The car can no longer lift its finger off the hovercraft, so it stops here.
         _MoveDirection = MoveDirection.None;
+    }
+
+    PoliceCar PoliceCarOf(Collider2D other)
+    {
+        if (other.tag != "Police" || other.attachedRigidbody == null)
+            return null;
+        return other.attachedRigidbody.GetComponent<PoliceCar>();
     }
 }

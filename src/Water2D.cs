@@ -40,11 +40,12 @@ public class Water2D : MonoBehaviour
 
     void Float(Collider2D other)
     {
-        FloatingObject2D floating = other.GetComponent<FloatingObject2D>();
-        if (floating == null || !floatedThisStep.Add(floating))
-            return;
-        Rigidbody2D body = floating.GetComponent<Rigidbody2D>();
+        // The float box sits on the body the collider belongs to.
+        Rigidbody2D body = other.attachedRigidbody;
         if (body == null)
+            return;
+        FloatingObject2D floating = body.GetComponent<FloatingObject2D>();
+        if (floating == null || !floatedThisStep.Add(floating))
             return;
 
         float surfaceY = waterCollider.bounds.max.y;

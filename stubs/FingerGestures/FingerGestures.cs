@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using UnityEngine;
 
 public static class FingerGestures
@@ -27,7 +26,7 @@ public static class FingerGestures
             if (!cache.TryGetValue(type, out m)) cache[type] = m = Find(type, message);
             if (m == null) continue;
             try { m.Invoke(b, new object[] { e }); }
-            catch (TargetInvocationException ex) { ExceptionDispatchInfo.Capture(ex.InnerException).Throw(); }
+            catch (TargetInvocationException ex) { Debug.LogScriptException(b, message, ex.InnerException); }   // logged as a script error; the others still get it
         }
     }
 

@@ -3,12 +3,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>A clip placeholder: a name and a length in seconds (0 for Resources.Load's blank clips).</summary>
+    /// <summary>A blank clip placeholder (Resources.Load): a name, no sound, length 0.</summary>
     public sealed class AudioClip : Object
     {
-        internal float lengthValue = 0;
         AudioClip() { }
-        public float length => lengthValue;
+        public float length => 0f;
     }
 
     /// <summary>
@@ -21,14 +20,11 @@ namespace UnityEngine
         static readonly List<AudioSource> playing = new List<AudioSource>();
 
         [SerializeField] AudioClip clipValue;
-        [SerializeField] bool playOnAwakeValue = true;
         double startTime;
 
-        public bool loop { get; set; }
-        public float volume { get; set; } = 1;
-        public float pitch { get; set; } = 1;
-        public bool mute { get; set; }
-        public bool playOnAwake { get => playOnAwakeValue; set => playOnAwakeValue = value; }
+        [field: SerializeField] public bool loop { get; set; }
+        [field: SerializeField] public float volume { get; set; } = 1;
+        [field: SerializeField] public float pitch { get; set; } = 1;
         public bool isPlaying { get; private set; }
 
         /// <summary>Changing the clip stops the one playing.</summary>
@@ -44,7 +40,7 @@ namespace UnityEngine
             if (!isActiveAndEnabled) { Debug.LogWarning("Can not play a disabled audio source"); return; }
             isPlaying = true;
             startTime = Time.timeValue;
-            if (!playing.Contains(this)) playing.Add(this);
+            if (!playing.Exists(p => ReferenceEquals(p, this))) playing.Add(this);
             Engine.RaiseSound("play " + clipValue.name);
         }
 
@@ -52,17 +48,10 @@ namespace UnityEngine
         {
             if (!isPlaying) return;
             isPlaying = false;
-            playing.Remove(this);
+            playing.RemoveAll(p => ReferenceEquals(p, this));
             Engine.RaiseSound("stop " + clipValue.name);
         }
 
-        /// <summary>A one-off sound over whatever plays: only the "play NAME" line.</summary>
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1)
-        {
-            if (clip != null && isActiveAndEnabled) Engine.RaiseSound("play " + clip.name);
-        }
-
-        internal override void EngineAwake() { if (playOnAwakeValue && enabled && !isPlaying) Play(); }
         internal override void EngineDisable() => Stop();
 
         internal static void EndFinishedClips()
@@ -70,9 +59,10 @@ namespace UnityEngine
             foreach (var s in playing.ToArray())
             {
                 float speed = System.Math.Abs(s.pitch);
-                if (s.loop || speed == 0 || Time.timeValue < s.startTime + s.clipValue.length / speed) continue;
+                bool gone = s.m_Destroyed || s.clipValue == null;
+                if (!gone && (s.loop || speed == 0 || Time.timeValue < s.startTime + s.clipValue.length / speed)) continue;
                 s.isPlaying = false;
-                playing.Remove(s);
+                playing.RemoveAll(p => ReferenceEquals(p, s));
             }
         }
 

@@ -6,7 +6,7 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject m_GameObject;
-        internal bool m_Awoken;          // Awake has run (for built-in components: their own wake-up)
+        internal bool m_Awoken;          // Awake has run (built-in components: marked awake when first active)
 
         public GameObject gameObject => m_GameObject;
         public Transform transform => m_GameObject.transform;
@@ -14,23 +14,16 @@ namespace UnityEngine
         public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
         public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
 
+        /// <summary>Built-in components' own wake-up (ParticleSystem's play on awake); once, when first active.</summary>
+        internal virtual void EngineAwake() { }
+
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
 
         public void SendMessage(string methodName) => m_GameObject.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => m_GameObject.SendMessage(methodName, value);
         public void SendMessage(string methodName, SendMessageOptions options) => m_GameObject.SendMessage(methodName, options);
-        public void SendMessage(string methodName, object value, SendMessageOptions options) =>
-            m_GameObject.SendMessage(methodName, value, options);
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            m_GameObject.BroadcastMessage(methodName, value, options);
 
-        /// <summary>Built-in components' own wake-up (e.g. play on awake); called once, when first active.</summary>
-        internal virtual void EngineAwake() { }
         /// <summary>Built-in behaviours' own reaction to being disabled, deactivated or destroyed.</summary>
         internal virtual void EngineDisable() { }
     }

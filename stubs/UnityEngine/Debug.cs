@@ -4,15 +4,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>Log is silent; warnings and errors go to standard error.</summary>
+    /// <summary>Warnings and errors go to standard error.</summary>
     public static class Debug
     {
         static readonly HashSet<string> reported = new HashSet<string>();
 
-        public static void Log(object message) { }
         public static void LogWarning(object message) => Console.Error.WriteLine("warning: " + message);
         public static void LogError(object message) => Console.Error.WriteLine("error: " + message);
-        public static void LogException(Exception e) => Console.Error.WriteLine("exception: " + e);
 
         // A script's exception is logged (once per place and message) and the frame goes on, as in Unity.
         internal static void LogScriptException(Component c, string method, Exception e)
@@ -28,7 +26,6 @@ namespace UnityEngine
     {
         public static Color color { get; set; } = Color.white;
         public static void DrawWireCube(Vector3 center, Vector3 size) { }
-        public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]

@@ -11,8 +11,8 @@ namespace UnityEngine
     /// The host's handle on the headless engine: register scene builders, run frames, put a finger or a
     /// key down, hear sounds. One frame = one fixed step of 0.02 s. Order inside Frame():
     /// Start of new behaviours; FixedUpdate; physics step; Update; Invoke calls due; coroutines due;
-    /// LateUpdate; renderer visibility (OnBecameVisible / OnBecameInvisible); OnGUI; WaitForEndOfFrame
-    /// coroutines; input flags cleared; Destroy calls due; a requested scene load.
+    /// LateUpdate; renderer visibility (OnBecameVisible / OnBecameInvisible); OnGUI; input flags cleared;
+    /// Destroy calls due; a requested scene load.
     /// </summary>
     public static class Engine
     {
@@ -26,7 +26,7 @@ namespace UnityEngine
         static readonly List<(Object obj, double due)> destroyQueue = new List<(Object, double)>();
         static readonly List<Component> pendingWake = new List<Component>();
         static int deferDepth;
-        static bool inFrame, loading;
+        static bool inFrame, loading, resetting;
         static string pendingScene;
         static AsyncOperation pendingOperation;
 
@@ -43,12 +43,14 @@ namespace UnityEngine
         /// it returns (so fields wired by the builder are seen in Awake, as in a loaded Unity scene).</summary>
         public static void RegisterScene(string name, Action build) { builders[name] = build; }
 
-        /// <summary>Destroys every object (DontDestroyOnLoad ones too) and clears time, input, screen,
-        /// gravity and timers; scene builders and event listeners are kept.</summary>
+        /// <summary>Destroys every object (DontDestroyOnLoad ones too; no Sound lines meanwhile) and clears time,
+        /// input, screen, gravity and timers; scene builders and event listeners are kept.</summary>
         public static void Reset()
         {
             if (inFrame) throw new InvalidOperationException("Engine.Reset inside a frame");
-            foreach (var go in objects.ToArray()) if (go.transform.parentValue == null) DestroyObject(go);
+            resetting = true;
+            try { foreach (var go in objects.ToArray()) if (go.transform.parentValue == null) DestroyObject(go); }
+            finally { resetting = false; }
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); pendingWake.Clear();
             deferDepth = 0; loading = false; pendingScene = null; pendingOperation = null;
             SceneName = "";
@@ -76,22 +78,20 @@ namespace UnityEngine
                 FlushStarts();
                 CallAll("Update");
                 RunInvokes();
-                RunCoroutines(false);
+                RunCoroutines();
                 CallAll("LateUpdate");
                 Renderer.UpdateVisibility();
                 CallAll("OnGUI");
-                RunCoroutines(true);
                 Input.EndFrame();
                 RunDestroys();
             }
             finally { inFrame = false; Time.inFixedStep = false; }
-            if (pendingScene != null && (pendingOperation == null || pendingOperation.allowSceneActivation))
+            if (pendingScene != null)
             {
                 string name = pendingScene; var op = pendingOperation;
                 pendingScene = null; pendingOperation = null;
                 LoadNow(name, op);
             }
-            else if (pendingOperation != null) pendingOperation.progress = 0.9f;
         }
 
         /// <summary>Runs frames for that many seconds (rounded to whole frames).</summary>
@@ -132,11 +132,10 @@ namespace UnityEngine
                 finally { EndDefer(); }
             }
             finally { loading = false; }
-            if (op != null) { op.progress = 1; op.isDone = true; }
+            if (op != null) op.isDone = true;
             SceneLoaded?.Invoke(name);
-            op?.RaiseCompleted();
             FlushStarts();   // Start runs right after the load, as at the beginning of the scene's first frame
-            if (pendingScene != null && !inFrame && (pendingOperation == null || pendingOperation.allowSceneActivation))
+            if (pendingScene != null && !inFrame)
             {
                 string next = pendingScene; var nextOp = pendingOperation;
                 pendingScene = null; pendingOperation = null;
@@ -144,7 +143,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void RaiseSound(string line) => Sound?.Invoke(line);
+        internal static void RaiseSound(string line) { if (!resetting) Sound?.Invoke(line); }
 
         // ================= life cycle =================
         internal static void BeginDefer() => deferDepth++;
@@ -302,7 +301,7 @@ namespace UnityEngine
             if (routine == null) throw new ArgumentNullException(nameof(routine));
             if (owner.m_Destroyed || !owner.m_GameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be m_Started because the game object '" + owner.name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
             var co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
@@ -356,23 +355,24 @@ namespace UnityEngine
                 if (waiting.waitFor == co && !waiting.done && !running.Contains(waiting)) Step(waiting);
         }
 
-        static bool Ready(Coroutine co, bool endOfFrame)
+        // null / WaitForFixedUpdate: the next frame; WaitForSeconds: a later frame at its time; a coroutine:
+        // when it ends; a scene load: when done.
+        static bool Ready(Coroutine co)
         {
             bool nextFrame = Time.frameCount > co.yieldFrame;
             switch (co.waitFor)
             {
-                case WaitForEndOfFrame _: return endOfFrame;
                 case Coroutine other: return other.done;
-                case WaitForSeconds _: return !endOfFrame && nextFrame && Time.timeValue >= co.resumeTime - Eps;
-                case AsyncOperation op: return !endOfFrame && op.isDone;
-                default: return !endOfFrame && nextFrame;
+                case WaitForSeconds _: return nextFrame && Time.timeValue >= co.resumeTime - Eps;
+                case AsyncOperation op: return op.isDone;
+                default: return nextFrame;
             }
         }
 
-        static void RunCoroutines(bool endOfFrame)
+        static void RunCoroutines()
         {
             foreach (var co in coroutines.ToArray())
-                if (!co.done && !running.Contains(co) && Ready(co, endOfFrame)) Step(co);
+                if (!co.done && !running.Contains(co) && Ready(co)) Step(co);
         }
 
         internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> match)

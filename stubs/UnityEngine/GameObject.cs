@@ -16,10 +16,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool asset)
         {
             this.name = name;
@@ -110,7 +106,6 @@ namespace UnityEngine
 
         // ---- messages ----
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         /// <summary>Calls the method on every MonoBehaviour of this (active) object; a method returning
         /// IEnumerator is started as a coroutine on its behaviour.</summary>
@@ -119,14 +114,6 @@ namespace UnityEngine
             bool received = activeInHierarchy && Engine.Send(this, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
-        }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = false;
-            foreach (var go in GetComponentsInChildren<Transform>())
-                received |= Engine.Send(go.gameObject, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver on " + name);
         }
 
         // ---- lookup ----
@@ -150,8 +137,7 @@ namespace UnityEngine
                 if (go.name == name && go.activeInHierarchy) return go;
             return null;
         }
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject FindWithTag(string tag)
+        public static GameObject FindGameObjectWithTag(string tag)
         {
             foreach (var go in Engine.objects)
                 if (go.tagValue == tag && go.activeInHierarchy) return go;

@@ -11,11 +11,9 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; private set; }
         public static bool anyKeyDown => keyDown || down;
-        public static bool anyKey => keyDown || held || down;
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
         public static bool GetMouseButton(int button) => button == 0 && (held || down);
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
-        public static int touchCount => held || up ? 1 : 0;
 
         internal static void FingerDown(Vector2 screen) { mousePosition = screen; held = true; down = true; }
         internal static void FingerUp() { if (held) up = true; held = false; }
@@ -28,23 +26,13 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
-        public static bool fullScreen { get; set; } = true;
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width; Screen.height = height; fullScreen = fullscreen;
-        }
-        internal static void Reset() { width = 1920; height = 1080; fullScreen = true; }
+        /// <summary>Sets width and height (nothing is shown, so fullscreen changes nothing).</summary>
+        public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
+        internal static void Reset() { width = 1920; height = 1080; }
     }
-
-    public enum RuntimePlatform { WindowsPlayer, OSXPlayer, LinuxPlayer, Android, IPhonePlayer }
 
     public static class Application
     {
-        public static bool isPlaying => true;
-        public static RuntimePlatform platform =>
-            System.OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer
-            : System.OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
-
         /// <summary>This machine's UI culture mapped to Unity's language list (unknown ones: Unknown).</summary>
         public static SystemLanguage systemLanguage => LanguageOf(CultureInfo.CurrentUICulture);
 

@@ -10,8 +10,6 @@ namespace UnityEngine
     {
         internal bool m_Started;
 
-        public static void print(object message) => Debug.Log(message);
-
         // ---- coroutines ----
         /// <summary>Runs the routine up to its first yield now, then once per frame after Update as its
         /// yields allow. Refused (returns null) on an inactive object, as Unity does.</summary>
@@ -67,27 +65,5 @@ namespace UnityEngine
     }
     /// <summary>Resumes in the next frame, after its physics step.</summary>
     public sealed class WaitForFixedUpdate : YieldInstruction { }
-    /// <summary>Resumes at the end of this frame (after LateUpdate and OnGUI).</summary>
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    /// <summary>Keeps the coroutine waiting, checked once a frame, while keepWaiting is true.</summary>
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
-    }
 }

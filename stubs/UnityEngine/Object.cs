@@ -31,7 +31,6 @@ namespace UnityEngine
 
         /// <summary>Destroyed at the end of the frame in which t seconds have passed (t = 0: this frame).</summary>
         public static void Destroy(Object obj, float t = 0f) { if (!IsNull(obj)) Engine.QueueDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
 
         /// <summary>Keeps the object's whole root tree through scene loads.</summary>
         public static void DontDestroyOnLoad(Object target)
@@ -68,25 +67,13 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        // ---- Instantiate: clone the GameObject tree with its components ----
-        public static Object Instantiate(Object original) => Clone(original, null, null, null, false);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, null, null, false);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) =>
-            Clone(original, parent, null, null, instantiateInWorldSpace);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Clone(original, null, position, rotation, true);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) =>
-            Clone(original, parent, position, rotation, true);
-        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-        public static T Instantiate<T>(T original, Transform parent, bool worldSpace) where T : Object =>
-            (T)Instantiate((Object)original, parent, worldSpace);
+        // ---- Instantiate: clone the GameObject tree with its components, at a world pose ----
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)Instantiate((Object)original, position, rotation);
+            (T)Clone(original, null, position, rotation);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)Instantiate((Object)original, position, rotation, parent);
+            (T)Clone(original, parent, position, rotation);
 
-        static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation, bool worldSpace)
+        static Object Clone(Object original, Transform parent, Vector3 position, Quaternion rotation)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -108,13 +95,9 @@ namespace UnityEngine
                 foreach (var pair in map)
                     if (pair.Key is Component from && !(from is Transform))
                         CopyFields(from, (Component)pair.Value, map);
-
-                // At the given pose, else at the original's world pose (local pose under a parent
-                // unless instantiateInWorldSpace).
-                Transform t = clone.transform;
-                t.SetParent(parent, false);
-                if (position.HasValue) { t.position = position.Value; t.rotation = rotation.Value; }
-                else if (parent == null || worldSpace) { t.position = source.transform.position; t.rotation = source.transform.rotation; }
+                clone.transform.SetParent(parent, false);
+                clone.transform.position = position;
+                clone.transform.rotation = rotation;
             }
             finally { Engine.EndDefer(); }
             return original is Component c ? map[c] : clone;

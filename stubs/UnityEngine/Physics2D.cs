@@ -6,7 +6,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-    public enum ForceMode2D { Force, Impulse }
 
     /// <summary>
     /// Plain physics, run once per fixed step: bodies integrate, joints pin, then overlapping colliders
@@ -14,7 +13,7 @@ namespace UnityEngine
     /// </summary>
     public static class Physics2D
     {
-        public static readonly Vector2 DefaultGravity = new Vector2(0, -9.81f);
+        static readonly Vector2 DefaultGravity = new Vector2(0, -9.81f);
         public static Vector2 gravity { get; set; } = DefaultGravity;
 
         static Dictionary<(int, int), Contact> contacts = new Dictionary<(int, int), Contact>();
@@ -77,7 +76,7 @@ namespace UnityEngine
 
         // Overlaps of world bounds. A pair needs a Rigidbody2D on at least one side (Unity: two colliders
         // without bodies never meet), not the same body on both, and not two bodies joined by an enabled
-        // joint (enableCollision off). With a trigger on either side it sends OnTriggerEnter2D / Stay2D /
+        // joint (Unity's default: enableCollision off). With a trigger on either side it sends OnTriggerEnter2D / Stay2D /
         // Exit2D(the other collider); two solid colliders, one with a Dynamic body, send
         // OnCollisionEnter2D / Stay2D / Exit2D(Collision2D).
         static void UpdateContacts()
@@ -85,7 +84,7 @@ namespace UnityEngine
             var cols = Colliders().Select(c => new Entry(c)).ToList();
             var joined = new HashSet<(int, int)>();
             foreach (var j in Active<Joint2D>())
-                if (j.enabled && !j.enableCollision && j.attachedRigidbody != null && j.connectedBody != null)
+                if (j.enabled && j.attachedRigidbody != null && j.connectedBody != null)
                     joined.Add(Key(j.attachedRigidbody, j.connectedBody));
             var now = new Dictionary<(int, int), Contact>();
             for (int i = 0; i < cols.Count; i++)
@@ -135,8 +134,8 @@ namespace UnityEngine
         // To the collider's object and, when its body sits on another object (a parent), to that one too.
         static void Deliver(Collider2D self, Collider2D other, bool trigger, string what)
         {
-            if (self.m_Destroyed || other.m_Destroyed) return;
-            object arg = trigger ? other : (object)new Collision2D(self, other);
+            if (self.m_Destroyed) return;
+            object arg = trigger ? other : (object)new Collision2D(other);
             string message = (trigger ? "OnTrigger" : "OnCollision") + what;
             var go = self.gameObject;
             if (go.activeInHierarchy) Engine.Send(go, message, arg);
@@ -161,38 +160,35 @@ namespace UnityEngine
     {
         [SerializeField] RigidbodyType2D type = RigidbodyType2D.Dynamic;
         [SerializeField] bool simulatedValue = true;
-        [SerializeField] float massValue = 1, inertiaValue;
-        [SerializeField] Vector2 velocityValue;
-        [SerializeField] float angularVelocityValue;
+        [SerializeField] float massValue = 1;
+        Vector2 velocityValue;
+        float angularVelocityValue;
         Vector2 force;
         float torque;
-        internal Vector2 velocityBefore;   // velocity before this step's forces
 
         public RigidbodyType2D bodyType
         {
             get => type;
             set { type = value; if (value == RigidbodyType2D.Static) { velocityValue = Vector2.zero; angularVelocityValue = 0; } }
         }
-        public bool isKinematic { get => type == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
         public bool simulated { get => simulatedValue; set => simulatedValue = value; }
         public float mass { get => massValue; set => massValue = Math.Max(value, 1e-4f); }
-        public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
-        public float gravityScale { get; set; } = 1;
-        public bool freezeRotation { get; set; }
+        [field: SerializeField] public float drag { get; set; }
+        [field: SerializeField] public float angularDrag { get; set; } = 0.05f;
+        [field: SerializeField] public float gravityScale { get; set; } = 1;
+        [field: SerializeField] public bool freezeRotation { get; set; }
         /// <summary>Kept for the scripts; the plain integration turns about the object's position.</summary>
-        public Vector2 centerOfMass { get; set; }
+        [field: SerializeField] public Vector2 centerOfMass { get; set; }
         public Vector2 velocity { get => velocityValue; set => velocityValue = type == RigidbodyType2D.Static ? Vector2.zero : value; }
         /// <summary>Degrees per second, counter-clockwise positive.</summary>
         public float angularVelocity { get => angularVelocityValue; set => angularVelocityValue = type == RigidbodyType2D.Static ? 0 : value; }
 
-        /// <summary>Rotational inertia: set, or from the first collider on the object (circle m r²/2,
+        /// <summary>Rotational inertia from the first collider on the object (circle m r²/2,
         /// box m (w² + h²) / 12), else that of a 1 x 1 box.</summary>
         public float inertia
         {
             get
             {
-                if (inertiaValue > 0) return inertiaValue;
                 Vector3 s = transform.lossyScale;
                 switch (GetComponent<Collider2D>())
                 {
@@ -205,27 +201,18 @@ namespace UnityEngine
                     default: return mass / 6;
                 }
             }
-            set => inertiaValue = value;
         }
 
         public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
         public float rotation { get => transform.eulerAngles.z; set => transform.rotation = Quaternion.Euler(0, 0, value); }
 
-        public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
-        {
-            if (type != RigidbodyType2D.Dynamic) return;
-            if (mode == ForceMode2D.Impulse) velocityValue += f / mass; else force += f;
-        }
-        public void AddRelativeForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force) => AddForce(transform.rotation * (Vector3)f, mode);
-        public void AddTorque(float t, ForceMode2D mode = ForceMode2D.Force)
-        {
-            if (type != RigidbodyType2D.Dynamic || freezeRotation) return;
-            if (mode == ForceMode2D.Impulse) angularVelocityValue += t / inertia * Mathf.Rad2Deg; else torque += t;
-        }
+        /// <summary>Forces (Dynamic bodies only) act in the next physics step.</summary>
+        public void AddForce(Vector2 f) { if (type == RigidbodyType2D.Dynamic) force += f; }
+        public void AddRelativeForce(Vector2 f) => AddForce(transform.rotation * (Vector3)f);
+        public void AddTorque(float t) { if (type == RigidbodyType2D.Dynamic && !freezeRotation) torque += t; }
 
         internal void IntegrateVelocity(float dt)
         {
-            velocityBefore = velocityValue;
             if (type == RigidbodyType2D.Dynamic)
             {
                 velocityValue += (force / mass + Physics2D.gravity * gravityScale) * dt;
@@ -248,12 +235,10 @@ namespace UnityEngine
 
     public sealed class Collision2D
     {
-        internal Collision2D(Collider2D self, Collider2D other) { otherCollider = self; collider = other; }
-        /// <summary>The other object's collider (otherCollider is the receiver's own).</summary>
+        internal Collision2D(Collider2D other) { collider = other; }
+        /// <summary>The other object's collider.</summary>
         public Collider2D collider { get; }
-        public Collider2D otherCollider { get; }
         public Rigidbody2D rigidbody => collider.attachedRigidbody;
-        public Rigidbody2D otherRigidbody => otherCollider.attachedRigidbody;
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
     }
@@ -266,7 +251,7 @@ namespace UnityEngine
         public bool isTrigger { get => trigger; set => trigger = value; }
         public Vector2 offset { get => offsetValue; set => offsetValue = value; }
         /// <summary>The Rigidbody2D on this object or the nearest parent.</summary>
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
+        public Rigidbody2D attachedRigidbody => gameObject.GetComponentInParent<Rigidbody2D>();
 
         /// <summary>Axis-aligned world box (lossy scale and rotation applied), z = the object's z.</summary>
         public Bounds bounds
@@ -278,7 +263,6 @@ namespace UnityEngine
                 return new Bounds(new Vector3(center.x, center.y, transform.position.z), max - min);
             }
         }
-        public bool OverlapPoint(Vector2 point) => enabled && gameObject.activeInHierarchy && Contains(point);
 
         internal abstract void WorldBox(out Vector2 min, out Vector2 max);
         internal bool Contains(Vector2 p)
@@ -330,8 +314,6 @@ namespace UnityEngine
     {
         [SerializeField] Rigidbody2D connected;
         public Rigidbody2D connectedBody { get => connected; set => connected = value; }
-        /// <summary>Whether the two joined bodies still meet (default false: they don't, as in Unity).</summary>
-        public bool enableCollision { get; set; }
         /// <summary>The Rigidbody2D on the joint's own object.</summary>
         public Rigidbody2D attachedRigidbody => GetComponent<Rigidbody2D>();
     }
@@ -341,9 +323,9 @@ namespace UnityEngine
     /// taken from the current placement when the joint first steps or its connectedBody changes.</summary>
     public abstract class AnchoredJoint2D : Joint2D
     {
-        public Vector2 anchor { get; set; }
-        public Vector2 connectedAnchor { get; set; }
-        public bool autoConfigureConnectedAnchor { get; set; } = true;
+        [field: SerializeField] public Vector2 anchor { get; set; }
+        [field: SerializeField] public Vector2 connectedAnchor { get; set; }
+        [field: SerializeField] public bool autoConfigureConnectedAnchor { get; set; } = true;
         Rigidbody2D configuredFor;
         bool configured;
 
@@ -378,28 +360,37 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A wheel on a car, rolling on flat ground. The joint sits on the car (its body); connectedBody is the
-    /// wheel. Each step, for each car: the car's x speed becomes the mean rolling speed of its wheels
-    /// (-angularVelocity in radians × radius, so clockwise spin drives right) plus the change the car's own
-    /// forces made to its x speed this step; every wheel that may turn then spins to match that speed,
-    /// and every wheel moves with the car (same velocity, kept at the car's anchor point).
-    /// Radius: the wheel's CircleCollider2D radius × |lossy scale x|, else 0.5.
+    /// A wheel on a car, rolling on flat ground (Unity's set-up: the joint sits on the car, its own body;
+    /// connectedBody is the wheel). Each step, after forces, for each car: the car and its wheels move
+    /// along x as one vehicle that keeps its momentum — car mass × car x speed, plus for each wheel its
+    /// mass × its x speed and inertia / r² × its rolling speed (−angularVelocity in radians × r) — spread
+    /// over car mass + wheel masses + inertia / r². So a wheel's torque τ pushes the vehicle by −τ / r
+    /// (clockwise drives right) and its angularDrag slows it a little. Then every wheel gets the car's
+    /// velocity, spins to match (ω = −v / r) unless freezeRotation (a locked wheel just doesn't turn), and
+    /// is put back on the car's anchor point. r: the wheel's CircleCollider2D radius × |lossy scale x|, else 0.5.
     /// </summary>
     public sealed class WheelJoint2D : AnchoredJoint2D
     {
         internal static void Roll(List<WheelJoint2D> joints)
         {
             var car = joints[0].attachedRigidbody;
-            var wheels = joints.Where(j => j.connectedBody != null && j.connectedBody.simulated).Select(j => j.connectedBody).ToList();
+            var wheels = joints.Select(j => j.connectedBody)
+                .Where(w => w != null && w.simulated && !ReferenceEquals(w, car)).Distinct().ToList();
             if (wheels.Count == 0) return;
-            float own = car.velocity.x - car.velocityBefore.x;
-            float rolling = wheels.Average(w => -w.angularVelocity * Mathf.Deg2Rad * Radius(w));
-            float v = rolling + own;
+            float momentum = car.mass * car.velocity.x, mass = car.mass;
+            foreach (var w in wheels)
+            {
+                float r = Radius(w), inertia = w.inertia;
+                float rolling = -w.angularVelocity * Mathf.Deg2Rad * r;
+                momentum += w.mass * w.velocity.x + inertia / (r * r) * rolling;
+                mass += w.mass + inertia / (r * r);
+            }
+            float v = momentum / mass;
             car.velocity = new Vector2(v, car.velocity.y);
             foreach (var w in wheels)
             {
-                if (!w.freezeRotation) w.angularVelocity = -v / Radius(w) * Mathf.Rad2Deg;
                 w.velocity = car.velocity;
+                if (!w.freezeRotation) w.angularVelocity = -v / Radius(w) * Mathf.Rad2Deg;
             }
         }
 

@@ -12,7 +12,7 @@ namespace UnityEngine
         [SerializeField] bool enabledValue = true;
 
         public bool enabled { get => enabledValue; set => enabledValue = value; }
-        public int sortingOrder { get; set; }
+        [field: SerializeField] public int sortingOrder { get; set; }
         public bool isVisible { get; private set; }
 
         /// <summary>World box: the bounds of a collider on this object if there is one, else its own local
@@ -77,10 +77,10 @@ namespace UnityEngine
     public sealed class LineRenderer : Renderer
     {
         [SerializeField] Vector3[] positions = new Vector3[0];
-        public float startWidth { get; set; } = 1;
-        public float endWidth { get; set; } = 1;
-        public Color startColor { get; set; } = Color.white;
-        public Color endColor { get; set; } = Color.white;
+        [field: SerializeField] public float startWidth { get; set; } = 1;
+        [field: SerializeField] public float endWidth { get; set; } = 1;
+        [field: SerializeField] public Color startColor { get; set; } = Color.white;
+        [field: SerializeField] public Color endColor { get; set; } = Color.white;
         public int positionCount { get => positions.Length; set => Array.Resize(ref positions, Math.Max(0, value)); }
         public void SetPosition(int index, Vector3 position) => positions[index] = position;
         public Vector3 GetPosition(int index) => positions[index];
@@ -102,7 +102,7 @@ namespace UnityEngine
     public sealed class TrailRenderer : Renderer
     {
         /// <summary>How long the trail's points last, in seconds.</summary>
-        public float time { get; set; } = 5;
+        [field: SerializeField] public float time { get; set; } = 5;
     }
 
     /// <summary>Stores the parameters the scripts set; nothing is animated.</summary>
@@ -120,17 +120,16 @@ namespace UnityEngine
         public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve(constant);
     }
 
-    /// <summary>Plays from Play until Stop (main.playOnAwake, default true as in Unity, plays it on wake-up).
-    /// The modules are views on the system: setting through a copy changes the system, as in Unity.</summary>
+    /// <summary>Plays from Play until Stop; with main.playOnAwake (default true, as in Unity) it also plays
+    /// when it wakes. The modules are views on the system: setting through a copy changes the system.</summary>
     public sealed class ParticleSystem : Component
     {
-        [SerializeField] bool playOnAwake = true;
         [SerializeField] MinMaxCurve rateOverTime = 10;
+        [SerializeField] bool playOnAwake = true;
 
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        internal override void EngineAwake() { if (playOnAwake) Play(); }
 
         public EmissionModule emission => new EmissionModule(this);
         public MainModule main => new MainModule(this);
@@ -148,14 +147,16 @@ namespace UnityEngine
             internal MainModule(ParticleSystem system) { this.system = system; }
             public bool playOnAwake { get => system.playOnAwake; set => system.playOnAwake = value; }
         }
+
+        internal override void EngineAwake() { if (playOnAwake) Play(); }
     }
 
     /// <summary>Orthographic: it shows orthographicSize world units above and below its position and
     /// orthographicSize × aspect to each side (aspect = Screen.width / Screen.height). Rotation is ignored.</summary>
     public sealed class Camera : Behaviour
     {
-        public bool orthographic { get; set; } = true;
-        public float orthographicSize { get; set; } = 5;
+        [field: SerializeField] public bool orthographic { get; set; } = true;
+        [field: SerializeField] public float orthographicSize { get; set; } = 5;
         public float aspect => (float)Screen.width / Screen.height;
 
         /// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>

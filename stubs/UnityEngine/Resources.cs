@@ -4,16 +4,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>Load gives a blank placeholder named as asked (the same one on each call): an AudioClip
-    /// of length 0 for Load(path) and Load&lt;AudioClip&gt;, otherwise an object of the asked type
-    /// (a GameObject placeholder is a prefab outside the scene, for Instantiate).</summary>
+    /// <summary>Load gives a blank placeholder named as asked (the same one on each call): an AudioClip of
+    /// length 0, or else an object of the asked type (a GameObject is a prefab outside the scene, for
+    /// Instantiate).</summary>
     public static class Resources
     {
         static readonly Dictionary<(Type, string), Object> loaded = new Dictionary<(Type, string), Object>();
 
-        public static Object Load(string path) => Load(path, typeof(AudioClip));
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-        public static Object Load(string path, Type type)
+        static Object Load(string path, Type type)
         {
             if (loaded.TryGetValue((type, path), out var asset)) return asset;
             string name = path.Substring(path.LastIndexOf('/') + 1);

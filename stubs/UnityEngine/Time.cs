@@ -14,8 +14,6 @@ namespace UnityEngine
         public static float deltaTime => inFixedStep ? fixedDeltaTime : Engine.StepTime * scale;
         public static float fixedDeltaTime => Engine.StepTime;
         public static float unscaledDeltaTime => Engine.StepTime;
-        public static float unscaledTime => (float)unscaledValue;
-        public static float realtimeSinceStartup => (float)unscaledValue;
         public static int frameCount { get; private set; }
         /// <summary>Scales time, deltaTime and how many fixed steps run (0 pauses them).</summary>
         public static float timeScale { get => scale; set => scale = value < 0 ? 0 : value; }

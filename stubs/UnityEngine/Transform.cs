@@ -33,23 +33,17 @@ namespace UnityEngine
             get => parentValue == null ? localRotationValue : parentValue.rotation * localRotationValue;
             set => localRotationValue = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
         /// <summary>Product of the scales up the tree (rotation ignored).</summary>
         public Vector3 lossyScale => parentValue == null ? localScaleValue : Vector3.Scale(parentValue.lossyScale, localScaleValue);
 
-        public Vector3 right { get => rotation * Vector3.right; set => rotation = FromTo(Vector3.right, value); }
-        public Vector3 up { get => rotation * Vector3.up; set => rotation = FromTo(Vector3.up, value); }
-        public Vector3 forward => rotation * Vector3.forward;
-        // In-plane turn that brings 'from' onto 'to' (2D use).
-        static Quaternion FromTo(Vector3 from, Vector3 to) =>
-            Quaternion.Euler(0, 0, (Mathf.Atan2(to.y, to.x) - Mathf.Atan2(from.y, from.x)) * Mathf.Rad2Deg);
+        public Vector3 right => rotation * Vector3.right;
 
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 local = localPositionValue + localRotationValue * Vector3.Scale(localScaleValue, p);
             return parentValue == null ? local : parentValue.TransformPoint(local);
         }
-        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             if (parentValue != null) p = parentValue.InverseTransformPoint(p);
@@ -58,19 +52,17 @@ namespace UnityEngine
         }
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
 
         public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
             position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) => Translate(new Vector3(x, y, z), relativeTo);
 
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
+        /// <summary>Self: about the object's own axes; World: about the world's.</summary>
+        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self)
         {
-            Quaternion q = Quaternion.Euler(eulers);
+            Quaternion q = Quaternion.Euler(x, y, z);
             if (relativeTo == Space.Self) localRotationValue = localRotationValue * q;
             else rotation = q * rotation;
         }
-        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
 
         // ---- hierarchy ----
         public Transform parent { get => parentValue; set => SetParent(value, true); }
@@ -78,8 +70,8 @@ namespace UnityEngine
         /// <summary>worldPositionStays keeps the world pose; otherwise the local values are kept.</summary>
         public void SetParent(Transform p, bool worldPositionStays)
         {
-            if (p == parentValue) return;
-            for (Transform t = p; t != null; t = t.parentValue) if (t == this) return;   // no cycles
+            if (ReferenceEquals(p, parentValue)) return;
+            for (Transform t = p; t != null; t = t.parentValue) if (ReferenceEquals(t, this)) return;   // no cycles
             Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
             bool wasActive = gameObject.activeInHierarchy;
             parentValue?.children.RemoveAll(t => ReferenceEquals(t, this));
@@ -97,8 +89,6 @@ namespace UnityEngine
         public Transform root { get { Transform t = this; while (t.parentValue != null) t = t.parentValue; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null, true); }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentValue) if (t == p) return true; return false; }
         /// <summary>A descendant by name or path "a/b" (inactive ones too), or null.</summary>
         public Transform Find(string path)
         {
@@ -112,8 +102,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public int GetSiblingIndex() => parentValue == null ? 0 : parentValue.children.IndexOf(this);
-        public void SetAsLastSibling() { if (parentValue != null) { parentValue.children.RemoveAll(t => ReferenceEquals(t, this)); parentValue.children.Add(this); } }
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }
 }
