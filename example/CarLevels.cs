@@ -48,6 +48,8 @@ public static partial class Scenes
         PaperBoxesAt(48, 0);
         BalloonAt(56, 0);
         DropStonesAt(66, 0);
+        // A fountain heard while it is on screen.
+        Build.Sprite("Fountain", 45, 2).AddComponent<VisibleAudio>().audioName = "fountain";
     }
 
     static void Level2()
@@ -90,6 +92,7 @@ public static partial class Scenes
 
         MetroAt(30);
         WoodAt(40, 0);
+        ParachuteAt(50);
         StoneBarrierAt(58, 0);
         WoodBoxAt(70, 0);
         var hover = Build.Box("Hovercraft", 82, -0.5f, 6, 1);
@@ -253,6 +256,31 @@ public static partial class Scenes
             for (int k = 0; k < 2; k++)
                 knock.stone[i].rubble[k] = Still(Build.Box("Rubble", x, y - 1 + i + 0.5f * k, 0.5f, 0.5f, go, null, true));
         }
+    }
+
+    /// <summary>A box on a parachute, falling once on screen: tap it in the air to cut it loose,
+    /// or tap the box once it has landed (on a layer-8 ground), to get one of its two items.</summary>
+    static void ParachuteAt(float x)
+    {
+        var go = Build.Box("Parachute", x, 8, 2, 2, null, "ClickObject");
+        go.GetComponent<SpriteRenderer>().sortingOrder = 20;
+        Still(go).drag = 3;
+        var chute = go.AddComponent<Parachute>();
+        chute.parachute = Build.Sprite("Canopy", x, 8, go);
+        chute.box = Build.Sprite("ParachuteBox", x, 6.5f, go);
+        Still(chute.box).gravityScale = 0.3f;
+        chute.boxTrigger = Build.Box("BoxTrigger", x, 6.5f, 1.5f, 1.5f, chute.box, "ClickObject");
+        chute.boxTrigger.GetComponent<SpriteRenderer>().sortingOrder = 20;
+        chute.boxCap = Build.Sprite("BoxCap", x, 7.2f, chute.box);
+        Still(chute.boxCap);
+        chute.parachuteTop = Build.Obj("Items", x, 6.5f, chute.box);
+        for (int i = 0; i < 2; i++)
+        {
+            var item = Build.Obj("Item" + (i + 1), x, 6.5f, chute.parachuteTop);
+            Build.Sprite("ItemSprite", x, 6.5f, item);
+            item.AddComponent<Collection>().effect = Build.Obj("Effect", x, 6.5f, item);
+        }
+        Ground(x, -2, 8);
     }
 
     /// <summary>A big and a small wooden box that the car knocks over.</summary>

@@ -5,8 +5,9 @@ using UnityEngine;
 /// <summary>
 /// One builder per scene name the game loads, and the pieces the level builders share. The menus
 /// are in MenuScenes.cs, the car levels (city props: coin box, paper boxes, balloon on its rope,
-/// money, drop stones, metro, wood, stone barrier, wood box, hovercraft) in CarLevels.cs, levels
-/// 3 to 5 in WaterLevels.cs. Levels run right along y = 0; nothing falls (gravity off).
+/// money, drop stones, fountain sound, metro, wood, stone barrier, parachute box, wood box,
+/// hovercraft) in CarLevels.cs, levels 3 to 5 in WaterLevels.cs. Levels run right along y = 0 and
+/// the vehicles float (gravity scale 0); only props that fall onto a layer-8 ground keep gravity.
 /// </summary>
 public static partial class Scenes
 {

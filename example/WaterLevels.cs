@@ -1,5 +1,4 @@
 using UnityEngine;
-using Spine.Unity;
 
 /// <summary>
 /// Levels 3 (snowmobile, prison in the snow), 4 (boat, bank by the water) and 5 (submarine, bank
@@ -53,6 +52,8 @@ public static partial class Scenes
         SnowmanAt(62);
         ShootingStarAt(68);
         TelpherAt(86);
+        // Last before the system move: its end trigger gives the snowmobile its weight back
+        // (CarHaveWeight), and with no terrain it sinks from there to the end.
         RingRoadAt(128);
     }
 
@@ -319,12 +320,13 @@ public static partial class Scenes
     }
 
     /// <summary>The cable car: left and front triggers at the left station, back and right at the
-    /// right one; the box hangs from a pivot so that its swing carries the car right.</summary>
+    /// right one, the box on its cable above. The car hangs on its track, so here the box swings
+    /// alone while the car coasts through the ride.</summary>
     static void TelpherAt(float x)
     {
         var go = Build.Obj("Telpher", x, 0);
         var telpher = go.AddComponent<Telpher>();
-        telpher.telpherBox = Build.Sprite("TelpherBox", x + 17.7f, 10, go);
+        telpher.telpherBox = Build.Sprite("TelpherBox", x + 10, 10, go);
         telpher.leftTrigger = Build.Box("TelpherLeftTrigger", x, 0, 1, 20, go);
         telpher.frontTrigger = Build.Box("TelpherFrontTrigger", x + 3, 0, 1, 20, go);
         telpher.backTriger = Build.Box("TelpherBackTrigger", x + 28, 0, 1, 20, go);
@@ -335,7 +337,7 @@ public static partial class Scenes
         telpher.frontObstacle = Build.Box("TelpherFrontObstacle", x + 6, 3, 1, 2, go, null, true);
         telpher.backObstacle = Build.Box("TelpherBackObstacle", x + 26, 3, 1, 2, go, null, true);
         telpher.backObstacle.SetActive(false);
-        telpher.cameraPoint = Build.Obj("TelpherCameraPoint", x + 17.7f, 5, go).transform;
+        telpher.cameraPoint = Build.Obj("TelpherCameraPoint", x + 10, 5, go).transform;
     }
 
     /// <summary>The loop: start, inside (trigger_1 arms trigger_2) and end triggers in a row, the

@@ -20,10 +20,15 @@ namespace App
                 source.clip = Resources.Load<AudioClip>(name);
                 host.sources.Add(name, source);
             }
-            // Playing a name again restarts that sound with the new settings.
-            source.loop = loop;
             source.volume = volume;
             source.pitch = pitch;
+            // A loop that is already playing goes on (callers ask for it again every second);
+            // any other sound played again restarts.
+            if (loop && source.loop && source.isPlaying)
+            {
+                return;
+            }
+            source.loop = loop;
             source.Play();
         }
 
