@@ -210,7 +210,7 @@ namespace UnityEngine
         public static void InitState(int seed) { rng = new System.Random(seed); }
         /// <summary>Float range: min and max both included.</summary>
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-        /// <summary>Int range: max excluded (min when max &lt;= min).</summary>
-        public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
+        /// <summary>Int range: max excluded; with min &gt; max, as Unity, in (max, min].</summary>
+        public static int Range(int min, int max) => max >= min ? (max == min ? min : rng.Next(min, max)) : min - rng.Next(0, min - max);
     }
 }
