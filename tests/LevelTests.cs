@@ -188,4 +188,15 @@ public class LevelTests : GameTest
             Assert.Equal(PoliceCar.DriveState.Inertia, Find("PoliceCar").GetComponent<PoliceCar>()._DriveState);
         }
     }
+
+    /// <summary>The guide button takes its tablet place only on a tablet-shaped (4:3) screen.</summary>
+    [Fact]
+    public void GuideButton_TabletPlaceOnlyOnTabletScreen()
+    {
+        Load("e_01");
+        Assert.NotEqual(new Vector3(13.5f, -5.1f, 10f), Find("GuideButton").transform.localPosition);
+        Screen.SetResolution(1024, 768, true);
+        Load("e_01");
+        Assert.Equal(new Vector3(13.5f, -5.1f, 10f), Find("GuideButton").transform.localPosition);
+    }
 }

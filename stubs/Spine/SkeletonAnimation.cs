@@ -14,11 +14,10 @@ namespace Spine.Unity
 
         public Spine.AnimationState state { get { return states.GetValue(this, _ => new Spine.AnimationState()); } }
 
-        /// <summary>The animation on track 0; setting another name plays it looping there.</summary>
+        /// <summary>The animation on track 0.</summary>
         public string AnimationName
         {
             get { TrackEntry current = state.GetCurrent(0); return current != null ? current.name : null; }
-            set { if (value != AnimationName) state.SetAnimation(0, value, true); }
         }
 
         void Update() { state.Update(Time.deltaTime); }

@@ -28,7 +28,6 @@ namespace UnityEngine
         static int deferDepth;
         static bool inFrame, loading, resetting;
         static string pendingScene;
-        static AsyncOperation pendingOperation;
 
         sealed class InvokeCall { public MonoBehaviour owner; public string method; public double due; public float rate; public int frame; }
 
@@ -52,12 +51,12 @@ namespace UnityEngine
             try { foreach (var go in objects.ToArray()) if (go.transform.parentValue == null) DestroyObject(go); }
             finally { resetting = false; }
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); pendingWake.Clear();
-            deferDepth = 0; loading = false; pendingScene = null; pendingOperation = null;
+            deferDepth = 0; loading = false; pendingScene = null;
             SceneName = "";
             Time.Reset(); Input.Reset(); Screen.Reset(); Physics2D.Reset(); Resources.Reset(); AudioSource.Reset();
         }
 
-        /// <summary>Runs one frame of StepTime seconds (scaled by Time.timeScale).</summary>
+        /// <summary>Runs one frame of StepTime seconds.</summary>
         public static void Frame()
         {
             if (inFrame) throw new InvalidOperationException("Engine.Frame inside a frame");
@@ -88,9 +87,9 @@ namespace UnityEngine
             finally { inFrame = false; Time.inFixedStep = false; }
             if (pendingScene != null)
             {
-                string name = pendingScene; var op = pendingOperation;
-                pendingScene = null; pendingOperation = null;
-                LoadNow(name, op);
+                string name = pendingScene;
+                pendingScene = null;
+                LoadNow(name);
             }
         }
 
@@ -108,13 +107,13 @@ namespace UnityEngine
         public static void Key() => Input.KeyDown();
 
         // ================= scenes =================
-        internal static void RequestLoad(string name, AsyncOperation op)
+        internal static void RequestLoad(string name)
         {
-            if (!inFrame && !loading) LoadNow(name, op);
-            else { pendingScene = name; pendingOperation = op; }
+            if (!inFrame && !loading) LoadNow(name);
+            else pendingScene = name;
         }
 
-        static void LoadNow(string name, AsyncOperation op)
+        static void LoadNow(string name)
         {
             if (!builders.TryGetValue(name, out var build))
             {
@@ -132,14 +131,13 @@ namespace UnityEngine
                 finally { EndDefer(); }
             }
             finally { loading = false; }
-            if (op != null) op.isDone = true;
             SceneLoaded?.Invoke(name);
             FlushStarts();   // Start runs right after the load, as at the beginning of the scene's first frame
             if (pendingScene != null && !inFrame)
             {
-                string next = pendingScene; var nextOp = pendingOperation;
-                pendingScene = null; pendingOperation = null;
-                LoadNow(next, nextOp);
+                string next = pendingScene;
+                pendingScene = null;
+                LoadNow(next);
             }
         }
 
@@ -208,7 +206,7 @@ namespace UnityEngine
         static void Sleep(Component c)
         {
             if (c is Behaviour b) Disable(b);
-            if (c is MonoBehaviour m) StopCoroutines(m, _ => true);
+            if (c is MonoBehaviour m) StopCoroutines(m);
         }
 
         // Start for every enabled, awake behaviour on an active object that has not started yet.
@@ -355,8 +353,7 @@ namespace UnityEngine
                 if (waiting.waitFor == co && !waiting.done && !running.Contains(waiting)) Step(waiting);
         }
 
-        // null / WaitForFixedUpdate: the next frame; WaitForSeconds: a later frame at its time; a coroutine:
-        // when it ends; a scene load: when done.
+        // null: the next frame; WaitForSeconds: a later frame at its time; a coroutine: when it ends.
         static bool Ready(Coroutine co)
         {
             bool nextFrame = Time.frameCount > co.yieldFrame;
@@ -364,7 +361,6 @@ namespace UnityEngine
             {
                 case Coroutine other: return other.done;
                 case WaitForSeconds _: return nextFrame && Time.timeValue >= co.resumeTime - Eps;
-                case AsyncOperation op: return op.isDone;
                 default: return nextFrame;
             }
         }
@@ -375,9 +371,9 @@ namespace UnityEngine
                 if (!co.done && !running.Contains(co) && Ready(co)) Step(co);
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> match)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
-            var stopped = coroutines.Where(c => c.owner == (object)owner && match(c)).ToArray();
+            var stopped = coroutines.Where(c => c.owner == (object)owner).ToArray();
             foreach (var co in stopped) { co.done = true; coroutines.Remove(co); }
             foreach (var co in stopped)
                 foreach (var waiting in coroutines.ToArray())
@@ -393,9 +389,6 @@ namespace UnityEngine
 
         internal static void CancelInvokes(MonoBehaviour owner, string method) =>
             invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method) =>
-            invokes.Any(i => i.owner == (object)owner && (method == null || i.method == method));
 
         // Invoke keeps running while the behaviour is disabled or its object inactive; it ends with the behaviour.
         static void RunInvokes()
@@ -469,7 +462,7 @@ namespace UnityEngine
             if (c is MonoBehaviour m)
             {
                 if (m.m_Awoken) Call(m, "OnDestroy");
-                StopCoroutines(m, _ => true);
+                StopCoroutines(m);
                 CancelInvokes(m, null);
             }
         }

@@ -14,7 +14,6 @@ namespace UnityEngine
         internal readonly bool isAsset;   // a loaded asset (Resources.Load), not part of the scene
         string tagValue = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
         internal GameObject(string name, bool asset)
         {
@@ -24,7 +23,6 @@ namespace UnityEngine
             if (!asset) Engine.objects.Add(this);
         }
 
-        public GameObject gameObject => this;
         public Transform transform => (Transform)components[0];
         public int layer { get; set; }
         public string tag { get => tagValue; set => tagValue = string.IsNullOrEmpty(value) ? "Untagged" : value; }
@@ -76,23 +74,23 @@ namespace UnityEngine
             foreach (var c in components) if (c is T t) list.Add(t);
             return list.ToArray();
         }
-        public T GetComponentInChildren<T>(bool includeInactive = false)
+        public T GetComponentInChildren<T>()
         {
-            var all = GetComponentsInChildren<T>(includeInactive);
+            var all = GetComponentsInChildren<T>();
             return all.Length > 0 ? all[0] : default;
         }
-        /// <summary>This object and its descendants, depth first; inactive ones only when asked.</summary>
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        /// <summary>This object and its descendants, depth first; active ones only.</summary>
+        public T[] GetComponentsInChildren<T>()
         {
             var list = new List<T>();
-            Collect(this, includeInactive, list);
+            Collect(this, list);
             return list.ToArray();
         }
-        static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
+        static void Collect<T>(GameObject go, List<T> list)
         {
-            if (!includeInactive && !go.activeInHierarchy) return;
+            if (!go.activeInHierarchy) return;
             foreach (var c in go.components) if (c is T t) list.Add(t);
-            foreach (var child in go.transform.children) Collect(child.gameObject, includeInactive, list);
+            foreach (var child in go.transform.children) Collect(child.gameObject, list);
         }
         public T GetComponentInParent<T>()
         {
@@ -142,13 +140,6 @@ namespace UnityEngine
             foreach (var go in Engine.objects)
                 if (go.tagValue == tag && go.activeInHierarchy) return go;
             return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (var go in Engine.objects)
-                if (go.tagValue == tag && go.activeInHierarchy) list.Add(go);
-            return list.ToArray();
         }
     }
 }

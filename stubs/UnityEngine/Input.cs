@@ -12,7 +12,6 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; private set; }
         public static bool anyKeyDown => keyDown || down;
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
-        public static bool GetMouseButton(int button) => button == 0 && (held || down);
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
 
         internal static void FingerDown(Vector2 screen) { mousePosition = screen; held = true; down = true; }

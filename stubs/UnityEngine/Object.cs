@@ -39,7 +39,6 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.keepOnLoad = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
         {
             var found = FindObjectsOfType(typeof(T), includeInactive);
@@ -47,14 +46,9 @@ namespace UnityEngine
             Array.Copy(found, result, found.Length);
             return result;
         }
-        public static Object FindObjectOfType(Type type)
-        {
-            var all = FindObjectsOfType(type);
-            return all.Length > 0 ? all[0] : null;
-        }
         /// <summary>Scene objects (and their components) of that type, in creation order; active ones only
         /// unless asked.</summary>
-        public static Object[] FindObjectsOfType(Type type, bool includeInactive = false)
+        public static Object[] FindObjectsOfType(Type type, bool includeInactive)
         {
             var result = new List<Object>();
             foreach (var go in Engine.objects)

@@ -203,9 +203,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
-        public float rotation { get => transform.eulerAngles.z; set => transform.rotation = Quaternion.Euler(0, 0, value); }
-
         /// <summary>Forces (Dynamic bodies only) act in the next physics step.</summary>
         public void AddForce(Vector2 f) { if (type == RigidbodyType2D.Dynamic) force += f; }
         public void AddRelativeForce(Vector2 f) => AddForce(transform.rotation * (Vector3)f);
@@ -238,9 +235,7 @@ namespace UnityEngine
         internal Collision2D(Collider2D other) { collider = other; }
         /// <summary>The other object's collider.</summary>
         public Collider2D collider { get; }
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public abstract class Collider2D : Behaviour
@@ -269,12 +264,6 @@ namespace UnityEngine
         {
             WorldBox(out var min, out var max);
             return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y;
-        }
-        internal bool Overlaps(Collider2D o)
-        {
-            WorldBox(out var a0, out var a1);
-            o.WorldBox(out var b0, out var b1);
-            return a0.x <= b1.x && a1.x >= b0.x && a0.y <= b1.y && a1.y >= b0.y;
         }
     }
 

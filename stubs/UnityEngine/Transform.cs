@@ -57,7 +57,7 @@ namespace UnityEngine
             position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
 
         /// <summary>Self: about the object's own axes; World: about the world's.</summary>
-        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self)
+        public void Rotate(float x, float y, float z, Space relativeTo)
         {
             Quaternion q = Quaternion.Euler(x, y, z);
             if (relativeTo == Space.Self) localRotationValue = localRotationValue * q;
@@ -65,7 +65,7 @@ namespace UnityEngine
         }
 
         // ---- hierarchy ----
-        public Transform parent { get => parentValue; set => SetParent(value, true); }
+        public Transform parent { get => parentValue; }
         public void SetParent(Transform p) => SetParent(p, true);
         /// <summary>worldPositionStays keeps the world pose; otherwise the local values are kept.</summary>
         public void SetParent(Transform p, bool worldPositionStays)
