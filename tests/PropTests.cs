@@ -416,12 +416,16 @@ public class PropTests : GameTest
         Assert.Equal(new Color(0.55f, 0.6f, 0.7f, 1), sky.color);
         Assert.True(rain.GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal(new Vector3(Find("PoliceBoat").transform.position.x, 13, 0), rain.transform.position);
+        // Stopped past the swap trigger, short of the rainbow road (a ride for the boat only).
         At(cop, 75);
-        Run(1.7f);
+        Run(0.2f);
+        cop.velocity = Vector2.zero;
+        Run(1.5f);
         Assert.Equal(1, Alpha("RainbowSky"));
         Assert.Equal(0, Alpha("DaySky"));
         Assert.False(sun.isPlaying);
         At(cop, 99);
+        cop.velocity = new Vector2(10, 0);
         Run(3.5f);
         Assert.False(rain.GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal(new Color(0.5f, 0.8f, 1, 1), sky.color);
