@@ -43,10 +43,4 @@ public static class Build
         body.gravityScale = 0;
         return body;
     }
-
-    /// <summary>Adds a component and returns it, for one-line wiring.</summary>
-    public static T Add<T>(GameObject go) where T : Component
-    {
-        return go.AddComponent<T>();
-    }
 }

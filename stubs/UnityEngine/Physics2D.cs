@@ -235,7 +235,8 @@ namespace UnityEngine
         internal Collision2D(Collider2D other) { collider = other; }
         /// <summary>The other object's collider.</summary>
         public Collider2D collider { get; }
-        public GameObject gameObject => collider.gameObject;
+        /// <summary>The other collider's body's object (its own object when it has no body), as Unity's.</summary>
+        public GameObject gameObject => collider.attachedRigidbody != null ? collider.attachedRigidbody.gameObject : collider.gameObject;
     }
 
     public abstract class Collider2D : Behaviour
