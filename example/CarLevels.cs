@@ -14,11 +14,8 @@ public static partial class Scenes
         m.m_policeCar = car;
         m.m_Camera = MainCamera(0, 2, car.transform);
         m.guideButton = GuideButtonAt(m.m_Camera, 15, 0);
-        var route = RouteTriggers(-2.5f, 100, 115);
-        m.startFollowTrigger = route.start;
-        m.systemMoveTrigger = route.systemMove;
-        m.endFollowTrigger = route.end;
-        m.limitCollider = route.limit;
+        RouteTriggers(100, 115, out m.startFollowTrigger, out m.systemMoveTrigger,
+            out m.endFollowTrigger, out m.limitCollider);
         m.bankAnim = Skel("Bank", 12, 1, null, false);
         m.robberAnim = Robbers(m.bankAnim.gameObject, 5);
         m.vr = Build.Sprite("BankVR", 12, 1);
@@ -59,11 +56,8 @@ public static partial class Scenes
         m.m_policeCar = car;
         m.m_Camera = MainCamera(0, 2, car.transform);
         m.guideButton = GuideButtonAt(m.m_Camera, 15, 0);
-        var route = RouteTriggers(-2.5f, 115, 130);
-        m.startFollowTrigger = route.start;
-        m.systemMoveTrigger = route.systemMove;
-        m.endFollowTrigger = route.end;
-        m.limitCollider = route.limit;
+        RouteTriggers(115, 130, out m.startFollowTrigger, out m.systemMoveTrigger,
+            out m.endFollowTrigger, out m.limitCollider);
         m.prisonAnim = Skel("Prison", 20, 1, null, false);
         m.robberAnim = Robbers(m.prisonAnim.gameObject, 5);
         m.vr = Build.Sprite("PrisonVR", 20, 1);

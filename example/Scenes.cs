@@ -90,26 +90,17 @@ public static partial class Scenes
         return button;
     }
 
-    /// <summary>The route markers of a level.</summary>
-    public class Route
-    {
-        public GameObject start, systemMove, end, limit;
-    }
-
-    /// <summary>Tall triggers at startX (hand-over), moveX (system move) and endX (end) and the
-    /// limit collider (a solid wall, inactive until the hand-over; the manager's Awake puts it
+    /// <summary>Tall triggers at -2.5 (hand-over), moveX (system move) and endX (end) on y = 0, and
+    /// the limit collider (a solid wall, inactive until the hand-over; the manager's Awake puts it
     /// left of the screen).</summary>
-    public static Route RouteTriggers(float startX, float moveX, float endX, float y = 0)
+    public static void RouteTriggers(float moveX, float endX, out GameObject start, out GameObject systemMove,
+        out GameObject end, out GameObject limit)
     {
-        var route = new Route
-        {
-            start = Build.Box("StartFollowTrigger", startX, y, 1, 20),
-            systemMove = Build.Box("SystemMoveTrigger", moveX, y, 1, 20),
-            end = Build.Box("EndFollowTrigger", endX, y, 1, 20),
-            limit = Build.Box("LimitCollider", startX - 20, y, 1, 20, null, null, true),
-        };
-        route.limit.SetActive(false);
-        return route;
+        start = Build.Box("StartFollowTrigger", -2.5f, 0, 1, 20);
+        systemMove = Build.Box("SystemMoveTrigger", moveX, 0, 1, 20);
+        end = Build.Box("EndFollowTrigger", endX, 0, 1, 20);
+        limit = Build.Box("LimitCollider", -22.5f, 0, 1, 20, null, null, true);
+        limit.SetActive(false);
     }
 
     /// <summary>A henchman of class T at (x, y): a tappable trigger (tag "ClickObject") with its

@@ -16,11 +16,8 @@ public static partial class Scenes
         m.m_policeSkiCar = car;
         m.m_Camera = MainCamera(0, 2, car.transform);
         m.guideButton = GuideButtonAt(m.m_Camera, 15, 0);
-        var route = RouteTriggers(-2.5f, 138, 145);
-        m.startFollowTrigger = route.start;
-        m.systemMoveTrigger = route.systemMove;
-        m.endFollowTrigger = route.end;
-        m.limitCollider = route.limit;
+        RouteTriggers(138, 145, out m.startFollowTrigger, out m.systemMoveTrigger,
+            out m.endFollowTrigger, out m.limitCollider);
         m.prisonAnim = Skel("Prison", 20, 1, null, false);
         m.robberAnim = Robbers(m.prisonAnim.gameObject, 5);
         m.vr = Build.Sprite("PrisonVR", 20, 1);
@@ -64,11 +61,8 @@ public static partial class Scenes
         m.m_policeBoat = boat;
         m.m_Camera = MainCamera(0, 2, boat.transform);
         m.guideButton = GuideButtonAt(m.m_Camera, 15, 0);
-        var route = RouteTriggers(-2.5f, 125, 140);
-        m.startFollowTrigger = route.start;
-        m.systemMoveTrigger = route.systemMove;
-        m.endFollowTrigger = route.end;
-        m.limitCollider = route.limit;
+        RouteTriggers(125, 140, out m.startFollowTrigger, out m.systemMoveTrigger,
+            out m.endFollowTrigger, out m.limitCollider);
         m.bankAnim = Skel("Bank", 20, 1, null, false);
         m.robberAnim = Robbers(m.bankAnim.gameObject, 5);
         m.animWaterParticles = new ParticleSystem[4];
@@ -131,11 +125,8 @@ public static partial class Scenes
         m.m_PoliceSubmarine = sub;
         m.m_Camera = MainCamera(0, 2, sub.transform);
         m.guideButton = GuideButtonAt(m.m_Camera, 15, 0);
-        var route = RouteTriggers(-2.5f, 100, 115);
-        m.startFollowTrigger = route.start;
-        m.systemMoveTrigger = route.systemMove;
-        m.endFollowTrigger = route.end;
-        m.limitCollider = route.limit;
+        RouteTriggers(100, 115, out m.startFollowTrigger, out m.systemMoveTrigger,
+            out m.endFollowTrigger, out m.limitCollider);
         m.endPoint = Build.Obj("EndPoint", 125, 0).transform;
         m.bankAnim = Skel("Bank", 20, 1, null, false);
         m.robberAnim = Robbers(m.bankAnim.gameObject, 5);
