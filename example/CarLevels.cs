@@ -110,13 +110,16 @@ public static partial class Scenes
         return car;
     }
 
-    /// <summary>A wheel (radius 0.6) joined to the car by a WheelJoint2D on the car.</summary>
+    /// <summary>A wheel (radius 0.6) joined to the car by a WheelJoint2D on the car, anchored at the
+    /// wheel's place on the car.</summary>
     static Rigidbody2D Wheel(string name, float x, float y, GameObject car)
     {
         var go = Build.Sprite(name, x, y, car);
         go.AddComponent<CircleCollider2D>().radius = 0.6f;
         var body = Build.Body(go);
-        car.AddComponent<WheelJoint2D>().connectedBody = body;
+        var joint = car.AddComponent<WheelJoint2D>();
+        joint.connectedBody = body;
+        joint.anchor = car.transform.InverseTransformPoint(go.transform.position);
         return body;
     }
 
@@ -163,21 +166,27 @@ public static partial class Scenes
         pop.effect = Build.Obj("Effect", x, y, go);
     }
 
-    /// <summary>Three paper boxes that the car knocks flying.</summary>
+    /// <summary>Three paper boxes in a row on a pavement (layer 0) that the car knocks flying; they
+    /// land on the road (layer 8) beyond it.</summary>
     static void PaperBoxesAt(float x, float y)
     {
         var go = Build.Box("PaperBoxes", x, y, 2, 3);
         var boxes = go.AddComponent<KnockPaperBox>();
-        boxes.box_1 = PaperBox("PaperBox1", x, y, go);
-        boxes.box_2 = PaperBox("PaperBox2", x, y + 1, go);
-        boxes.box_3 = PaperBox("PaperBox3", x, y + 2, go);
+        boxes.box_1 = PaperBox("PaperBox1", x - 1, y - 1, go);
+        boxes.box_2 = PaperBox("PaperBox2", x, y - 1, go);
+        boxes.box_3 = PaperBox("PaperBox3", x + 1, y - 1, go);
+        Build.Box("Pavement", x, y - 1.75f, 3, 0.5f, null, null, true);
+        Ground(x + 6.5f, y - 2.75f, 10);
     }
 
+    /// <summary>A paper box (under gravity) with the wave effect its knock sets.</summary>
     static Rigidbody2D PaperBox(string name, float x, float y, GameObject parent)
     {
         var go = Build.Box(name, x, y, 1, 1, parent, null, true);
         go.AddComponent<_2dxFX_Wave>();
-        return Build.Body(go, 2);
+        var body = Build.Body(go, 2);
+        body.gravityScale = 1;
+        return body;
     }
 
     /// <summary>A balloon on its rope: tap bursts it, driving through the line cuts it loose.</summary>
@@ -195,7 +204,8 @@ public static partial class Scenes
         balloon.balloon = Build.Sprite("BalloonBody", x, y + 4, rope, "ClickObject");
         balloon.balloon.AddComponent<CircleCollider2D>().radius = 0.8f;
         balloon.balloon.AddComponent<Animator>().enabled = false;
-        Build.Body(balloon.balloon, 0.5f);
+        // Lighter than air: it rises once nothing holds it.
+        Build.Body(balloon.balloon, 0.5f).gravityScale = -0.3f;
         balloon.balloon.AddComponent<HingeJoint2D>().connectedBody = knotBody;
         balloon.balloonSprite = balloon.balloon.GetComponent<SpriteRenderer>();
         balloon.balloonSprite.sortingOrder = 20;

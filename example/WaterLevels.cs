@@ -182,7 +182,8 @@ public static partial class Scenes
         ski.carCOM = Build.Obj("COM", x, y - 0.3f, car).transform;
         ski.frontWheel = Build.Sprite("FrontSki", x + 1, y - 0.75f, car);
         ski.backWheel = Build.Sprite("BackSki", x - 1, y - 0.75f, car);
-        ski.snowPs = ParticlesAt("SnowSpray", x - 1.5f, y - 0.75f, car);
+        // Plays from the start (on wake); the script only sets its rate.
+        ski.snowPs = Build.Obj("SnowSpray", x - 1.5f, y - 0.75f, car).AddComponent<ParticleSystem>();
         ski.snowTrigger = Build.Box("SnowTrigger", x, y - 0.9f, 3, 0.4f, car);
         Build.Box("SnowTraceTrigger", x - 1, y - 0.9f, 1, 0.4f, car);
         Build.Obj("Package", x - 0.5f, y + 0.8f, car);
@@ -372,15 +373,18 @@ public static partial class Scenes
         swap.m_Particle = Build.Obj("Sunshine", 0, 6, camera).AddComponent<ParticleSystem>();
     }
 
-    /// <summary>A tappable bottle or log (tag "ClickObject") floating on the water.</summary>
+    /// <summary>A tappable bottle or log (tag "ClickObject") on a float of its own (the body and
+    /// float box that the water holds up), so a tap that switches off the item's collider leaves
+    /// it floating, and the bottle taken into the car leaves the float behind.</summary>
     static void FlotsamAt(string name, float x, FlotsamType type)
     {
-        var go = Build.Box(name, x, 0, 1, 1, null, "ClickObject");
-        go.GetComponent<SpriteRenderer>().sortingOrder = 20;
-        Build.Body(go).gravityScale = 1;
-        var floating = go.AddComponent<FloatingObject2D>();
+        var raft = Build.Box(name + "Float", x, 0, 1, 1);
+        Build.Body(raft).gravityScale = 1;
+        var floating = raft.AddComponent<FloatingObject2D>();
         floating.m_Size = Vector2.one;
         floating.isSway = true;
+        var go = Build.Box(name, x, 0, 1, 1, raft, "ClickObject");
+        go.GetComponent<SpriteRenderer>().sortingOrder = 20;
         var flotsam = go.AddComponent<Flotsam>();
         flotsam._FlotsamType = type;
         flotsam.childObject = Build.Sprite(name + "Sprite", x, 0, go);

@@ -100,11 +100,13 @@ public class PropTests : GameTest
         Run(0.5f);
         var log = wood.transform.GetChild(0);
         Assert.True(log.localPosition.y > 3, "wood hops up");
-        Run(1.5f);
+        Run(2.5f);
         Assert.InRange(log.localPosition.y, -0.2f, 0.2f);
-        Assert.True(wood.GetComponent<Collider2D>().enabled, "wood can be tapped again");
-        Assert.Null(wood.transform.parent);
+        Assert.InRange(wood.transform.position.y, -0.15f, 0.05f);
         Assert.Equal("Package", bottle.transform.parent.name);
+        Tap(wood);
+        Run(0.5f);
+        Assert.True(log.localPosition.y > 3, "floating wood hops again");
         Order("water_battle", "drop_wood_into_water");
         Order("water_battle", "get_award");
     }
@@ -190,6 +192,7 @@ public class PropTests : GameTest
         Assert.True(stone.position.y < -2, "road stones drop");
         Assert.Equal(1.1f, stone.localScale.x, 3);
         Order("crash_paper_box", "break_road");
+        Assert.True(Sounds.IndexOf("play crash_paper_box") < Sounds.FindIndex(s => s.StartsWith("play fall_paper_box_")), "a box lands after the crash");
 
         Load("e_02");
         var wood = Find("Wood").GetComponent<KnockWood>();

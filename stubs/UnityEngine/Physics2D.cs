@@ -8,8 +8,8 @@ namespace UnityEngine
     public enum RigidbodyType2D { Dynamic, Kinematic, Static }
 
     /// <summary>
-    /// Plain physics, run once per fixed step: bodies integrate, joints pin, then overlapping colliders
-    /// get their messages. Nothing pushes bodies apart.
+    /// Plain physics, run once per fixed step: bodies integrate, joints pin, static ground holds up
+    /// falling bodies, then overlapping colliders get their messages. Nothing else pushes bodies apart.
     /// </summary>
     public static class Physics2D
     {
@@ -71,7 +71,35 @@ namespace UnityEngine
             foreach (var j in wheels) j.Pin();
             var hinges = Active<HingeJoint2D>().Where(j => j.enabled && j.Ready).ToList();
             for (int pass = 0; pass < 3; pass++) foreach (var j in hinges) j.Pin();
+            HoldUpOnStatic();
             UpdateContacts();
+        }
+
+        // How deep a body resting on a static collider stays in it, so that the two keep touching.
+        const float ContactSkin = 0.005f;
+
+        // Ground holds up what falls on it: a Dynamic body under gravity whose solid collider has come
+        // down onto the top of a static solid collider (one without a body) is lifted back to
+        // ContactSkin deep and stops falling and turning. It keeps its speed along the top.
+        static void HoldUpOnStatic()
+        {
+            var statics = Colliders().Where(c => !c.isTrigger && c.attachedRigidbody == null).ToList();
+            if (statics.Count == 0) return;
+            foreach (var c in Colliders().ToList())
+            {
+                var body = c.attachedRigidbody;
+                if (c.isTrigger || !IsDynamic(body) || body.gravityScale * gravity.y >= 0) continue;
+                foreach (var s in statics)
+                {
+                    c.WorldBox(out var min, out var max);
+                    s.WorldBox(out var smin, out var smax);
+                    float depth = smax.y - min.y, side = Math.Min(max.x - smin.x, smax.x - min.x);
+                    if (depth <= ContactSkin || side <= ContactSkin || depth > side || depth > max.y - smin.y) continue;
+                    body.transform.position += new Vector3(0, depth - ContactSkin, 0);
+                    if (body.velocity.y < 0) body.velocity = new Vector2(body.velocity.x, 0);
+                    body.angularVelocity = 0;
+                }
+            }
         }
 
         // Overlaps of world bounds. A pair needs a Rigidbody2D on at least one side (Unity: two colliders
