@@ -102,7 +102,7 @@ public static partial class Scenes
         // The sky rides on the camera; zones colour it, a pair of triggers swaps sky sets.
         var sky = Build.Sprite("Sky", 0, 2, m.m_Camera);
         sky.GetComponent<SpriteRenderer>().sortingOrder = -100;
-        SkyColorAt(12, sky, new Color(0.55f, 0.6f, 0.7f, 1));
+        SkyColorAt(2, sky, new Color(0.55f, 0.6f, 0.7f, 1));
         SkyColorAt(112, sky, new Color(0.5f, 0.8f, 1, 1));
         SkySwapAt(76, 116, m.m_Camera);
 

@@ -410,7 +410,7 @@ public class PropTests : GameTest
     public void Job27_SkyAndAmbience_SkyZonesSwapStarEyeMetroSoundsRain()
     {
         Load("e_04");
-        var cop = Cop(11);
+        var cop = Cop(1);
         Follow(cop);
         var sky = Find("Sky").GetComponent<SpriteRenderer>();
         var rain = Find("RainParticle");
@@ -471,11 +471,11 @@ public class PropTests : GameTest
     public void Job27_SkyZoneLeavesItsOwnColourAlone()
     {
         Load("e_04");
-        var cop = Cop(11);
+        var cop = Cop(1);
         Run(1.5f);
         var tween = Find("Sky").GetComponent<TweenColor>();
         Assert.False(tween.enabled);
-        At(cop, 9);
+        At(cop, -1);
         Run(0.5f);
         Assert.False(tween.enabled, "second pass starts no tween");
     }

@@ -105,6 +105,8 @@ namespace UnityEngine
         public static void FingerUp() => Input.FingerUp();
         /// <summary>Input.anyKeyDown is true during the next frame.</summary>
         public static void Key() => Input.KeyDown();
+        /// <summary>The bools scripts have set on an Animator, with their values, in the order first set.</summary>
+        public static IReadOnlyDictionary<string, bool> SetBools(Animator animator) => animator.bools;
 
         // ================= scenes =================
         internal static void RequestLoad(string name)

@@ -108,7 +108,7 @@ namespace UnityEngine
     /// <summary>Stores the parameters the scripts set; nothing is animated.</summary>
     public sealed class Animator : Behaviour
     {
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        internal readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
     }
