@@ -71,8 +71,9 @@ namespace UnityEngine
             foreach (var j in wheels) j.Pin();
             var hinges = Active<HingeJoint2D>().Where(j => j.enabled && j.Ready).ToList();
             for (int pass = 0; pass < 3; pass++) foreach (var j in hinges) j.Pin();
-            HoldUpOnStatic();
-            UpdateContacts();
+            var colliders = Colliders().ToList();
+            HoldUpOnStatic(colliders);
+            UpdateContacts(colliders);
         }
 
         // How deep a body resting on a static collider stays in it, so that the two keep touching.
@@ -81,11 +82,11 @@ namespace UnityEngine
         // Ground holds up what falls on it: a Dynamic body under gravity whose solid collider has come
         // down onto the top of a static solid collider (one without a body) is lifted back to
         // ContactSkin deep and stops falling and turning. It keeps its speed along the top.
-        static void HoldUpOnStatic()
+        static void HoldUpOnStatic(List<Collider2D> colliders)
         {
-            var statics = Colliders().Where(c => !c.isTrigger && c.attachedRigidbody == null).ToList();
+            var statics = colliders.Where(c => !c.isTrigger && c.attachedRigidbody == null).ToList();
             if (statics.Count == 0) return;
-            foreach (var c in Colliders().ToList())
+            foreach (var c in colliders)
             {
                 var body = c.attachedRigidbody;
                 if (c.isTrigger || !IsDynamic(body) || body.gravityScale * gravity.y >= 0) continue;
@@ -107,9 +108,9 @@ namespace UnityEngine
         // joint (Unity's default: enableCollision off). With a trigger on either side it sends OnTriggerEnter2D / Stay2D /
         // Exit2D(the other collider); two solid colliders, one with a Dynamic body, send
         // OnCollisionEnter2D / Stay2D / Exit2D(Collision2D).
-        static void UpdateContacts()
+        static void UpdateContacts(List<Collider2D> colliders)
         {
-            var cols = Colliders().Select(c => new Entry(c)).ToList();
+            var cols = colliders.Select(c => new Entry(c)).ToList();
             var joined = new HashSet<(int, int)>();
             foreach (var j in Active<Joint2D>())
                 if (j.enabled && j.attachedRigidbody != null && j.connectedBody != null)
