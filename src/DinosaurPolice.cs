@@ -126,6 +126,8 @@ public class DinosaurPolice : MonoBehaviour {
         isSystem = true;
         CancelInvoke("DinosaurWaitOther");
         CancelInvoke("DinosaurDriveOther");
+        // The interrupted reaction's own return to idle would end a later reaction early.
+        CancelInvoke("KeepDinosaurAction");
         App.MgrAudio.Play("m_en_" + Random.Range(1, 6), false, 1f, 1.0f);
         _SA.state.SetAnimation(0, "zhuang", false);
         Invoke("KeepDinosaurAction",0.96f);

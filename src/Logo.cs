@@ -17,9 +17,11 @@ public class Logo : MonoBehaviour
     {
         if (Input.anyKeyDown)
         {
-            // Cancel the pending timer first, or the title would load twice.
+            // Cancel the pending timer first, or the title would load twice; OnGUI runs more than once
+            // a frame, so the logo stops listening once it has asked.
             CancelInvoke("ToTitle");
             ToTitle();
+            enabled = false;
         }
     }
 }

@@ -290,7 +290,7 @@ public class PoliceCar : MonoBehaviour
         DinosaurPolice._instance.DinosaurBeHit();
 
         // Speed and wheel drag come back in steps over 1 second: 2/10, 4/7, 6/4, then 8 with no
-        // drag.
+        // drag, or the coasting drag of 8 if the finger is up by then.
         driveSpeed = 2f;
         carBody.AddForce(new UnityEngine.Vector2(-18000, 3000));
         frontWheel.angularDrag = 10;
@@ -305,8 +305,8 @@ public class PoliceCar : MonoBehaviour
         backWheel.angularDrag = 4;
         yield return new WaitForSeconds(0.4f);
         driveSpeed = 8f;
-        frontWheel.angularDrag = 0;
-        backWheel.angularDrag = 0;
+        frontWheel.angularDrag = _DriveState == DriveState.Inertia ? 8 : 0;
+        backWheel.angularDrag = _DriveState == DriveState.Inertia ? 8 : 0;
     }
 
     void EngineAudioHighPlay()

@@ -47,9 +47,9 @@ public class Tortoise : MonoBehaviour
         // a random point.
         if (isShow) {
             if (transform.localScale.x > 0) {
-                targetPosition = new Vector3(transform.position.x - Random.Range(2f, 4f), tempPos.y, tempPos.z);
+                targetPosition = new Vector3(transform.localPosition.x - Random.Range(2f, 4f), tempPos.y, tempPos.z);
             }else{
-                targetPosition = new Vector3(transform.position.x + Random.Range(2f, 4f), tempPos.y, tempPos.z);
+                targetPosition = new Vector3(transform.localPosition.x + Random.Range(2f, 4f), tempPos.y, tempPos.z);
             }
         }else{
             targetPosition = tempPos;

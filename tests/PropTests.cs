@@ -317,7 +317,6 @@ public class PropTests : GameTest
         Run(0.7f);
         for (int i = 0; i < 3; i++)
             Assert.Equal(-i, Find("Barrier" + (i + 1)).transform.localPosition.y, 2);
-        Assert.True(front.position.y > 1.1f, "cloud back up");
         At(cop, 55.5f);
         Run(0.1f);
         Assert.Equal(1.2f, Find("Barrier3").transform.localPosition.y, 2);
@@ -338,6 +337,7 @@ public class PropTests : GameTest
         Assert.Equal(PoliceBoat.ControlState.PlayerControl, boat._ControlState);
         Assert.Equal(PoliceBoat.DriveMode.OnWater, boat._DriveMode);
         Run(1);
+        Assert.Equal(1, front.position.y, 2);
         Assert.Equal(Vector3.zero, lead.transform.localPosition);
         Assert.Equal(0, lead.GetComponent<TrailRenderer>().time);
         Find("RainbowStartTrigger");
@@ -404,6 +404,21 @@ public class PropTests : GameTest
         At(cop, boat.transform.position.x, 5);
         Run(1.2f);
         Order("underwater_inkfish_gush", "underwater_small_boat");
+    }
+
+    [Fact]
+    public void Job26_TortoiseOnScreenUnderAMovedParentGoesTwoToFourUnits()
+    {
+        Random.InitState(1);
+        Scenes.MainCamera(62, -3);
+        var tortoise = Build.Obj("Tortoise", 62, -3, Build.Obj("Reef", 50, 0));
+        tortoise.AddComponent<Tortoise>().m_View = Build.Sprite("TortoiseView", 62, -3, tortoise);
+        Engine.Frame();
+        var tween = tortoise.GetComponent<TweenPosition>();
+        Vector3 first = tween.to;
+        for (int i = 0; i < 750 && tween.to == first; i++)
+            Engine.Frame();
+        Assert.InRange(Mathf.Abs(tween.to.x - tween.from.x), 2, 4);
     }
 
     [Fact]

@@ -82,6 +82,12 @@ public class VehicleTests : GameTest
         Assert.Equal("huxi", Anim("DinosaurPolice"));
         Assert.True(Heard("play player_car_engine_power_down"));
         Assert.True(Heard("play player_car_engine_idle") && Heard("stop player_car_engine_high_speed"));
+
+        // Hit by a bandit car while coasting: the wheels keep their coasting drag after it.
+        car.SendMessage("HitBanditCar");
+        Run(1.1f);
+        Assert.Equal(8, pc.frontWheel.angularDrag);
+        Assert.Equal(8, pc.backWheel.angularDrag);
     }
 
     [Fact]
