@@ -46,7 +46,7 @@ public class Bandit : MonoBehaviour {
             yield return new WaitForSeconds(.6f);
             App.MgrAudio.MultPlay("indextouch");
             childObject.SetActive(false);
-            GameObject go = Instantiate(effect, carPackage.transform.position, Quaternion.identity) as GameObject;
+            GameObject go = Instantiate(effect, carPackage.transform.position, Quaternion.identity);
 
             go.transform.SetParent(carPackage);
             Rigidbody2D carbody = GameObject.FindGameObjectWithTag("Police").GetComponent<Rigidbody2D>();

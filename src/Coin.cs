@@ -30,7 +30,7 @@ public class Coin : MonoBehaviour {
         // Hidden rather than destroyed so the coroutine keeps running until the effect is cleaned
         // up.
         gameObject.SetActive(false);
-        GameObject m_Effect = Instantiate(effect, carPackage.transform.position, Quaternion.identity) as GameObject;
+        GameObject m_Effect = Instantiate(effect, carPackage.transform.position, Quaternion.identity);
         m_Effect.transform.SetParent(carPackage);
         yield return new WaitForSeconds(3f);
         Destroy(m_Effect);

@@ -39,7 +39,7 @@ public class Collection : MonoBehaviour {
         yield return new WaitForSeconds(duration*0.5f);
         App.MgrAudio.MultPlay("get_award", 1f, 1.0f);
         childObject.SetActive(false);
-        GameObject m_Effect = Instantiate(effect, carPackage.transform.position, Quaternion.identity) as GameObject;
+        GameObject m_Effect = Instantiate(effect, carPackage.transform.position, Quaternion.identity);
         m_Effect.transform.SetParent(carPackage);
         // Delayed destroys let the effect play for a second after the item is hidden.
         Destroy(m_Effect,1f);

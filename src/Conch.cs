@@ -60,7 +60,7 @@ public class Conch : MonoBehaviour
 
     void ClonePearl()
     {
-        GameObject _pears = Instantiate(pearl, clonePoint.position, Quaternion.identity) as GameObject;
+        GameObject _pears = Instantiate(pearl, clonePoint.position, Quaternion.identity);
         _pears.transform.SetParent(clonePoint);
         MyTween.ScalePlay(_pears, 1f, new Vector2(1.1f, 1.1f), UITweener.Method.EaseInOut, UITweener.Style.PingPong, 0);
         _pear = _pears.GetComponent<Pearl>();

@@ -53,7 +53,7 @@ public class MoneyPOP : MonoBehaviour {
 		yield return new WaitForSeconds (0.5f);
 		App.MgrAudio.MultPlay ("indextouch");
 		money.SetActive(false);
-		GameObject go = (GameObject)Instantiate (effect, carPackage.transform.position, Quaternion.identity);
+		GameObject go = Instantiate (effect, carPackage.transform.position, Quaternion.identity);
 		// The effect hangs under Package, not under this object, so it needs its own Destroy.
 		go.transform.SetParent (carPackage);
 

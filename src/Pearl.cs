@@ -75,7 +75,7 @@ public class Pearl : MonoBehaviour {
 		childObject.GetComponent<SpriteRenderer> ().sortingOrder = 100;
 		yield return new WaitForSeconds (0.5f);
 		App.MgrAudio.MultPlay ("get_award");
-		GameObject go = (GameObject)Instantiate (effect, carPackage.transform.position, Quaternion.identity);
+		GameObject go = Instantiate (effect, carPackage.transform.position, Quaternion.identity);
 		// The effect hangs under Package, so it is destroyed separately after 3 s.
 		go.transform.SetParent (carPackage);
 		

@@ -24,7 +24,7 @@ public class SnowBallFall : MonoBehaviour
 
 				App.MgrTool.YieldMethod(delay, ()=> 
 				{
-					snowBall = Instantiate(cloneBall, transform.position, Quaternion.identity, transform)as GameObject;
+					snowBall = Instantiate(cloneBall, transform.position, Quaternion.identity, transform);
 					snowBall.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(4,9) * 1000, 0));
 					BallEvent();
 				});
