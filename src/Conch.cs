@@ -60,9 +60,9 @@ public class Conch : MonoBehaviour
 
     void ClonePearl()
     {
-        GameObject _pears = Instantiate(pearl, clonePoint.position, Quaternion.identity);
-        _pears.transform.SetParent(clonePoint);
-        MyTween.ScalePlay(_pears, 1f, new Vector2(1.1f, 1.1f), UITweener.Method.EaseInOut, UITweener.Style.PingPong, 0);
-        _pear = _pears.GetComponent<Pearl>();
+        GameObject pearlClone = Instantiate(pearl, clonePoint.position, Quaternion.identity);
+        pearlClone.transform.SetParent(clonePoint);
+        MyTween.ScalePlay(pearlClone, 1f, new Vector2(1.1f, 1.1f), UITweener.Method.EaseInOut, UITweener.Style.PingPong, 0);
+        _pear = pearlClone.GetComponent<Pearl>();
     }
 }

@@ -38,7 +38,7 @@ public class Cuttlefish : MonoBehaviour
                 gameObject.GetComponent<Collider2D>().enabled = false;
                 inkPS.Play();
                 isFree = false;
-                StartCoroutine(TunAway());
+                StartCoroutine(RunAway());
             }
         };
 
@@ -78,7 +78,7 @@ public class Cuttlefish : MonoBehaviour
     /// Escape: swims off +13,-1 while turning, then far off-screen, stops the ink after a second
     /// and after 6s in total resumes wandering from the far position.
     /// </summary>
-    IEnumerator TunAway()
+    IEnumerator RunAway()
     {
         runPos = transform.localPosition;
         _SA.state.SetAnimation(0, "animation", true);

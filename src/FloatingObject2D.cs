@@ -11,7 +11,7 @@ public class FloatingObject2D : MonoBehaviour
     public Vector2 m_Size;
     [Tooltip("下沉深度补偿")]
     public float m_SinikDepth;
-    private float dempSinikDepth;
+    private float baseSinikDepth;
     [Tooltip("浮体密度")]
     public float m_Density = 0.5f;
     [Tooltip("校正旋转")]
@@ -26,7 +26,7 @@ public class FloatingObject2D : MonoBehaviour
     {
         // Keeps the inspector value as the base so the sway oscillates around it instead of
         // drifting.
-        dempSinikDepth = m_SinikDepth;
+        baseSinikDepth = m_SinikDepth;
     }
     public Vector3 CenterPosition
     {
@@ -44,7 +44,7 @@ public class FloatingObject2D : MonoBehaviour
             // Lowers sink depth by between 0 and m_FloatingRange from its base value, one cycle
             // every 1/m_FloatingSpeed seconds. With the defaults it swings between base and base
             // minus 0.1 every 5 seconds.
-            m_SinikDepth = dempSinikDepth - m_FloatingRange * 0.5f * (Mathf.Sin(Mathf.PI * 2 * m_FloatingSpeed * Time.fixedTime) + 1);
+            m_SinikDepth = baseSinikDepth - m_FloatingRange * 0.5f * (Mathf.Sin(Mathf.PI * 2 * m_FloatingSpeed * Time.fixedTime) + 1);
         }
     }
 }

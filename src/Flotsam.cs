@@ -60,12 +60,12 @@ public class Flotsam : MonoBehaviour
         childObject.GetComponent<SpriteRenderer>().sortingOrder = 100;                                                                    //frame sorting
         yield return new WaitForSeconds(0.5f);
         App.MgrAudio.MultPlay("get_award", 1f);                                     //bling bling
-        GameObject _enent = Instantiate(effect, carPackage.position, Quaternion.identity);
-        _enent.transform.SetParent(carPackage);
+        GameObject m_Effect = Instantiate(effect, carPackage.position, Quaternion.identity);
+        m_Effect.transform.SetParent(carPackage);
         // The effect is parented to the car, so it must be destroyed explicitly before the bottle
         // goes.
         yield return new WaitForSeconds(3);                         //destroy object       
-        Destroy(_enent);
+        Destroy(m_Effect);
         Destroy(gameObject);
     }
     //wood

@@ -9,8 +9,8 @@ public class GuideButton : MonoBehaviour
         // Detached so the trigger keeps its world position when the button is moved below.
         disappearTrigger.transform.SetParent(null);
         // World point of the screen's bottom-right corner on the z = 0 plane.
-        Vector3 menuCenter = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, -Camera.main.transform.position.z));
-        transform.position = menuCenter + new Vector3(-2.2f, 2f, 0f);
+        Vector3 bottomRight = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, -Camera.main.transform.position.z));
+        transform.position = bottomRight + new Vector3(-2.2f, 2f, 0f);
         Detection.DetectionDeviceModel(this.gameObject, () =>
         {
             this.transform.localPosition = new Vector3(13.5f, -5.1f, 10f);

@@ -255,17 +255,17 @@ public class PoliceSkiCar : MonoBehaviour
     //车辆姿态限制
     private void RotationLimit()
     {
-        float num1=gameObject.transform.rotation.eulerAngles.z;
+        float nowAngleZ=gameObject.transform.rotation.eulerAngles.z;
         // Euler z is in 0..360; mapping it to -180..180 makes left and right tilt symmetric, e.g.
         // 350 becomes -10.
-        if(num1>180f)
-            num1-=360f;
+        if(nowAngleZ>180f)
+            nowAngleZ-=360f;
         // Past 70 degrees a torque scaled by mass pushes back; past 35 degrees the rotation is
         // also eased directly each step.
-        if (num1 > 70f || num1 < -70f)
-            carBody.AddTorque (-num1*carBody.mass);
-        if(num1>35 || num1<-35)
-            transform.Rotate (0f, 0f,-num1*Time.fixedDeltaTime*0.8f, Space.Self);
+        if (nowAngleZ > 70f || nowAngleZ < -70f)
+            carBody.AddTorque (-nowAngleZ*carBody.mass);
+        if(nowAngleZ>35 || nowAngleZ<-35)
+            transform.Rotate (0f, 0f,-nowAngleZ*Time.fixedDeltaTime*0.8f, Space.Self);
     }
 
     //被警车撞击

@@ -222,18 +222,18 @@ public class ThirdBanditFry : Bandit
 
     void RandomState()
     { 
-        // Random.Range with ints excludes the max, so a is 0, 1 or 2.
-        int a = Random.Range(0, 3);
+        // Random.Range with ints excludes the max, so number is 0, 1 or 2.
+        int number = Random.Range(0, 3);
 
-        if (a == 0)
+        if (number == 0)
         {
             _DinosaurState = DinosaurState.Blink;
         }
-        else if (a == 1)
+        else if (number == 1)
         {
             _DinosaurState = DinosaurState.LookAround;
         }
-        else if (a == 2)
+        else if (number == 2)
         {
             _DinosaurState = DinosaurState.Howl;
         }

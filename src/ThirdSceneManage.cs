@@ -35,8 +35,8 @@ public class ThirdSceneManage : MonoBehaviour
     {
         // Screen bottom-left in world space at the camera's depth; the limit collider sits 4 units
         // left of the visible edge.
-        Vector3 p1 = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, -Camera.main.transform.position.z));
-        limitCollider.transform.position = new Vector2(p1.x - 4, limitCollider.transform.position.y);
+        Vector3 pos = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, -Camera.main.transform.position.z));
+        limitCollider.transform.position = new Vector2(pos.x - 4, limitCollider.transform.position.y);
     }
 
     // Use this for initialization
