@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Random = UnityEngine.Random;
 
-/// <summary>Jobs 6–11: the five levels from intro to score scene, and the unlock check.</summary>
+/// <summary>The five levels from intro to score scene, and the unlock check.</summary>
 public class LevelTests : GameTest
 {
     static readonly Vector2 Ahead = new Vector2(1800, 540);
@@ -106,27 +106,27 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job06_Level1_IntroDriveHandOverEnd() =>
+    public void Level1_IntroDriveHandOverEnd() =>
         PlayLevel<PoliceCar>(1, 12, () => Find("Bank").GetComponent<SkeletonAnimation>().AnimationName == "dengxunhuan2");
 
     [Fact]
-    public void Job07_Level2_IntroDriveHandOverEnd() =>
+    public void Level2_IntroDriveHandOverEnd() =>
         PlayLevel<PoliceCar>(2, 20, () => Alpha("PrisonLight1") > 0.99f);
 
     [Fact]
-    public void Job08_Level3_IntroDriveHandOverEnd() =>
+    public void Level3_IntroDriveHandOverEnd() =>
         PlayLevel<PoliceSkiCar>(3, 20, () => Find("PrisonLight1").GetComponent<TweenAlpha>().enabled);
 
     [Fact]
-    public void Job09_Level4_IntroDriveHandOverEnd() =>
+    public void Level4_IntroDriveHandOverEnd() =>
         PlayLevel<PoliceBoat>(4, 20, () => Find("AnimWater4").GetComponent<ParticleSystem>().isPlaying);
 
     [Fact]
-    public void Job10_Level5_IntroDriveHandOverEnd() =>
+    public void Level5_IntroDriveHandOverEnd() =>
         PlayLevel<PoliceSubmarine>(5, 20, () => Find("AnimWater5").GetComponent<ParticleSystem>().isPlaying);
 
     [Fact]
-    public void Job11_Level2NotBought_LockedTwoSecondsAfterHandOver()
+    public void Level2NotBought_LockedTwoSecondsAfterHandOver()
     {
         Load("e_02");
         var car = Find("PoliceCar").GetComponent<PoliceCar>();

@@ -29,7 +29,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job01_Logo_WelcomeThenTitleByTimerOrKey()
+    public void Logo_WelcomeThenTitleByTimerOrKey()
     {
         Load("logo");
         Assert.True(Heard("play welcome"));
@@ -47,7 +47,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job02_Title_SlideDriveLeapfrogScrollBossSounds()
+    public void Title_SlideDriveLeapfrogScrollBossSounds()
     {
         Spine.SkeletonDataHost.SetDuration("kaicheshengqi", 1f);
         WithCulture("en-US", () =>
@@ -81,7 +81,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job03_TitleButton_ShakePressSelectOnce()
+    public void TitleButton_ShakePressSelectOnce()
     {
         Load("title");
         Run(0.5f);
@@ -108,7 +108,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job04_Select_EachButtonLoadsItsLevelWithItsSound()
+    public void Select_EachButtonLoadsItsLevelWithItsSound()
     {
         string[] sound = { "select_car", "select_car", "player_snowmobile_engine_power_up",
             "player_boat_engine_power_up", "select_submarine" };
@@ -133,7 +133,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job05_SelectLocks_ShownAndMiddleCarsGreyUnbought()
+    public void SelectLocks_ShownAndMiddleCarsGreyUnbought()
     {
         Load("select");
         Engine.Frame();
@@ -147,7 +147,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job19_Score_BadgesPlatesBossInCageBackToSelect()
+    public void Score_BadgesPlatesBossInCageBackToSelect()
     {
         App.MgrData.sceneNumber = 2;
         App.MgrData.fryNumber = 3;

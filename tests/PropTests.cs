@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The level props (jobs 20-29), met in the example's level scenes by a "Police"-tagged body of the
+/// The level props, met in the example's level scenes by a "Police"-tagged body of the
 /// test's own (or the level's vehicle where the prop talks to it), or tapped as a player would.
 /// </summary>
 public class PropTests : GameTest
@@ -62,7 +62,7 @@ public class PropTests : GameTest
     static float Alpha(string name) => Find(name).GetComponent<SpriteRenderer>().color.a;
 
     [Fact]
-    public void Job20_CollectByTapping_CoinBoxParachutePearlFlotsam()
+    public void CollectByTapping_CoinBoxParachutePearlFlotsam()
     {
         Load("e_01");
         Cam(28, 2);
@@ -112,7 +112,7 @@ public class PropTests : GameTest
     }
 
     [Fact]
-    public void Job20_TapRules_CoinBoxAndParachuteOnce_PearlOnlyWhileTheConchIsOpen()
+    public void TapRules_CoinBoxAndParachuteOnce_PearlOnlyWhileTheConchIsOpen()
     {
         Load("e_02");
         Cam(50, 3);
@@ -153,7 +153,7 @@ public class PropTests : GameTest
     }
 
     [Fact]
-    public void Job20_ParachuteLandedUncutOpensOnlyOnATap()
+    public void ParachuteLandedUncutOpensOnlyOnATap()
     {
         Load("e_02");
         Follow(Cop(46, 0, 1));
@@ -168,7 +168,7 @@ public class PropTests : GameTest
     }
 
     [Fact]
-    public void Job21_CollectByDrivingThrough_MoneyPop()
+    public void CollectByDrivingThrough_MoneyPop()
     {
         Load("e_01");
         Cop(38);
@@ -182,7 +182,7 @@ public class PropTests : GameTest
     }
 
     [Fact]
-    public void Job22_BreakObstacles_PaperBoxesDropStonesWoodStoneWoodBox()
+    public void BreakObstacles_PaperBoxesDropStonesWoodStoneWoodBox()
     {
         Load("e_01");
         Cop(45);
@@ -210,7 +210,7 @@ public class PropTests : GameTest
     }
 
     [Fact]
-    public void Job22_StoneBarrierAndWoodBreakOnlyWhenHitFastEnough()
+    public void StoneBarrierAndWoodBreakOnlyWhenHitFastEnough()
     {
         Load("e_02");
         var wood = Find("Wood").GetComponent<KnockWood>();
@@ -233,7 +233,7 @@ public class PropTests : GameTest
     }
 
     [Fact]
-    public void Job23_Balloons_TapBurstsPoliceCutsTheLine()
+    public void Balloons_TapBurstsPoliceCutsTheLine()
     {
         Load("e_01");
         Cam(56, 3);
@@ -254,7 +254,7 @@ public class PropTests : GameTest
     }
 
     [Fact]
-    public void Job24_Snow_ParticlesTraceSnowballsSnowman()
+    public void Snow_ParticlesTraceSnowballsSnowman()
     {
         Random.InitState(3);
         Spine.SkeletonDataHost.SetDuration("animation", 1);
@@ -279,7 +279,7 @@ public class PropTests : GameTest
     }
 
     [Fact]
-    public void Job25_Rides_RingRoadCableCarRainbowCloudRoadCloudBarrier()
+    public void Rides_RingRoadCableCarRainbowCloudRoadCloudBarrier()
     {
         Load("e_03");
         var car = Find("PoliceSkiCar");
@@ -345,7 +345,7 @@ public class PropTests : GameTest
     }
 
     [Fact]
-    public void Job25_CableCarRidesBackFromTheRight()
+    public void CableCarRidesBackFromTheRight()
     {
         Load("e_03");
         var car = Find("PoliceSkiCar");
@@ -370,7 +370,7 @@ public class PropTests : GameTest
     }
 
     [Fact]
-    public void Job26_SeaLife_CrabCuttlefishSmallFishTortoiseSmallBoat()
+    public void SeaLife_CrabCuttlefishSmallFishTortoiseSmallBoat()
     {
         Random.InitState(1);
         Load("e_05");
@@ -407,7 +407,7 @@ public class PropTests : GameTest
     }
 
     [Fact]
-    public void Job26_TortoiseOnScreenUnderAMovedParentGoesTwoToFourUnits()
+    public void TortoiseOnScreenUnderAMovedParentGoesTwoToFourUnits()
     {
         Random.InitState(1);
         Scenes.MainCamera(62, -3);
@@ -422,7 +422,7 @@ public class PropTests : GameTest
     }
 
     [Fact]
-    public void Job27_SkyAndAmbience_SkyZonesSwapStarEyeMetroSoundsRain()
+    public void SkyAndAmbience_SkyZonesSwapStarEyeMetroSoundsRain()
     {
         Load("e_04");
         var cop = Cop(1);
@@ -483,7 +483,7 @@ public class PropTests : GameTest
     }
 
     [Fact]
-    public void Job27_SkyZoneLeavesItsOwnColourAlone()
+    public void SkyZoneLeavesItsOwnColourAlone()
     {
         Load("e_04");
         var cop = Cop(1);
@@ -496,7 +496,7 @@ public class PropTests : GameTest
     }
 
     [Fact]
-    public void Job28_FloatingOnWater_RisesToTheSurfaceAndRightsItself()
+    public void FloatingOnWater_RisesToTheSurfaceAndRightsItself()
     {
         Build.Box("Water", 0, -5, 20, 10, null, "Water").AddComponent<Water2D>();
         var log = Build.Box("Log", 0, 3, 2, 1);
@@ -515,7 +515,7 @@ public class PropTests : GameTest
     }
 
     [Fact]
-    public void Job29_RopeDrawnThroughItsLinks()
+    public void RopeDrawnThroughItsLinks()
     {
         Load("e_01");
         var line = Find("Rope").GetComponent<LineRenderer>();

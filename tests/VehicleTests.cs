@@ -5,7 +5,7 @@ using Xunit;
 using Random = UnityEngine.Random;
 
 /// <summary>
-/// Jobs 12-18: the five vehicles driven by taps, the hovercraft, catching henchmen and the boss;
+/// The five vehicles driven by taps, the hovercraft, catching henchmen and the boss;
 /// then the rules they rest on (brake against motion, taps on UI / ClickObject, bumps and catches).
 /// </summary>
 public class VehicleTests : GameTest
@@ -26,7 +26,7 @@ public class VehicleTests : GameTest
         Random.InitState(7);
         Load(scene);
         Run(intro);
-        // A free scene skips the unlock check (job 11), so the vehicle stays under the player.
+        // A free scene skips the unlock check, so the vehicle stays under the player.
         var exp = GameObject.Find("MS_EXP");
         if (exp != null)
             exp.GetComponent<MS_EXP>().isFree = true;
@@ -55,7 +55,7 @@ public class VehicleTests : GameTest
     }
 
     [Fact]
-    public void Job12_Car_DrivesCoastsEngineSoundsDinosaur()
+    public void Car_DrivesCoastsEngineSoundsDinosaur()
     {
         LevelUnderPlayer("e_01", 7);
         var car = Find("PoliceCar");
@@ -91,7 +91,7 @@ public class VehicleTests : GameTest
     }
 
     [Fact]
-    public void Job13_Snowmobile_DrivesSpraysSnowBrakes()
+    public void Snowmobile_DrivesSpraysSnowBrakes()
     {
         LevelUnderPlayer("e_03", 7);
         var car = Find("PoliceSkiCar");
@@ -129,7 +129,7 @@ public class VehicleTests : GameTest
     }
 
     [Fact]
-    public void Job14_Boat_DrivesWithWaterAndCloudEffects()
+    public void Boat_DrivesWithWaterAndCloudEffects()
     {
         LevelUnderPlayer("e_04", 10);
         var go = Find("PoliceBoat");
@@ -161,7 +161,7 @@ public class VehicleTests : GameTest
     }
 
     [Fact]
-    public void Job15_Submarine_SwimsTowardFingerGlidesToStop()
+    public void Submarine_SwimsTowardFingerGlidesToStop()
     {
         LevelUnderPlayer("e_05", 10.5f);
         var go = Find("PoliceSubmarine");
@@ -186,7 +186,7 @@ public class VehicleTests : GameTest
     }
 
     [Fact]
-    public void Job16_Hovercraft_SteeredFromCarOnBoard()
+    public void Hovercraft_SteeredFromCarOnBoard()
     {
         LevelUnderPlayer("e_02", 7);
         var car = Find("PoliceCar");
@@ -224,7 +224,7 @@ public class VehicleTests : GameTest
     }
 
     [Fact]
-    public void Job17_Henchman_TapCuffsFliesIntoPackageCounts()
+    public void Henchman_TapCuffsFliesIntoPackageCounts()
     {
         LevelUnderPlayer("e_01", 7);
         var car = Find("PoliceCar");
@@ -260,7 +260,7 @@ public class VehicleTests : GameTest
     }
 
     [Fact]
-    public void Job18_Boss_BumpsThrowOutTapCounts()
+    public void Boss_BumpsThrowOutTapCounts()
     {
         LevelUnderPlayer("e_01", 7);
         var car = Find("PoliceCar");
